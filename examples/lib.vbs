@@ -1,0 +1,3 @@
+Function Greet(name)
+    Greet = "Hello " & name
+End Function
