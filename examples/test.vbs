@@ -1,5 +1,5 @@
-' Example test: a library function, util and the report.
-Dim msg
+' Example test: a library function, util, a nested test, the object repository and the report.
+Dim msg, nested
 msg = Greet("World")
 util.PrintOut msg
 If util.Eval("6 * 7") = "42" Then
@@ -7,4 +7,7 @@ If util.Eval("6 * 7") = "42" Then
 Else
     Logger.Fail "Eval", "6 * 7 is not 42", True
 End If
+nested = Test.Run("./examples/child.vbs")
+util.PrintOut "child: " & nested
+util.PrintOut "Run button: " & orep.GetObjects("RunButton")
 Logger.Complete "Done", "Finished " & util.Environment("name")

@@ -4,20 +4,17 @@ using System.Linq;
 using OpenQA.Selenium.Appium;
 using OpenQA.Selenium.Appium.MultiTouch;
 using OpenQA.Selenium.Appium.Android;
-using OpenQA.Selenium.Appium.Enums;
-using OpenQA.Selenium.Appium.Interfaces;
 using OpenQA.Selenium.Appium.iOS;
-using OpenQA.Selenium.Appium.Service;
 using OpenQA.Selenium.Firefox;
 using OpenQA.Selenium.Interactions;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Remote;
 using OpenQA.Selenium.Support.UI;
 using System.Text.RegularExpressions;
-using Microsoft.ClearScript.V8;
 using System.Windows.Forms;
 using System.Threading;
 using Keys = OpenQA.Selenium.Keys;
+using ScreenOrientation = OpenQA.Selenium.ScreenOrientation;
 
 namespace TesterAt
 {

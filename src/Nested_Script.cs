@@ -50,7 +50,7 @@ namespace TesterAt
                 OperatingSystem os = Environment.OSVersion;
                 string winUser = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
 
-                string[] cityValues = sFileLocation.Split('\\');
+                string[] cityValues = sFileLocation.Split('\\', '/');
                 string sName = cityValues[cityValues.Length - 1];
 
                 ////// split location to path
@@ -89,7 +89,7 @@ namespace TesterAt
 
                 engine_Nested.AddHostObject("host", new HostFunctions());
                 engine_Nested.AddHostObject("db", new TesterAt.ExtremeTest() { }); // DB is info table object
-                engine_Nested.AddHostObject("wd", new WDrivers() { });
+                engine_Nested.AddHostObject("wd", new WDriver() { });
                 engine_Nested.AddHostObject("native", new Native() { });
                 engine_Nested.AddHostObject("uia", new UIA() { });
                 engine_Nested.AddHostObject("util", new Utility_Nested());
@@ -238,7 +238,7 @@ namespace TesterAt
         /// Config.xml Library entries are therefore expected to carry one leading character before
         /// the path.
         /// </summary>
-        private string GetFormatedPath(string FileName)
+        internal string GetFormatedPath(string FileName)
         {
             string sX = "";
             for (int i = 1; i < FileName.Length; i++)

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Linq.Expressions;
-using Microsoft.ClearScript.V8;
 using System.Security.Principal;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;

@@ -1,7 +1,6 @@
 using System;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Remote;
-using Microsoft.ClearScript.V8;
 using OpenQA.Selenium.Firefox;
 using OpenQA.Selenium.IE;
 using OpenQA.Selenium.Chrome;
@@ -11,7 +10,6 @@ using OpenQA.Selenium.Appium;
 using OpenQA.Selenium.Interactions;
 using OpenQA.Selenium.Support.UI;
 using OpenQA.Selenium.Appium.iOS;
-using OpenQA.Selenium.Appium.Interfaces;
 using System.Windows.Forms;
 using System.Diagnostics;
 

@@ -15,8 +15,6 @@ using OpenQA.Selenium.Chrome;
 using OpenQA.Selenium.Edge; 
 using OpenQA.Selenium.Support.Extensions; 
 using OpenQA.Selenium.Remote;
-using OpenQA.Selenium.DevTools;
-using OpenQA.Selenium.DevTools.V101.Page;
 
 using OpenQA.Selenium.Interactions;
 using OpenQA.Selenium.Interactions.Internal;
@@ -28,11 +26,9 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Runtime.CompilerServices;
 using OpenQA.Selenium.Appium.Android;
 using System.Security.Policy;
-using Microsoft.ClearScript.V8;
 using Microsoft.ClearScript;
 using System.Drawing.Imaging;
 using System.Net.NetworkInformation;
-using FastColoredTextBoxNS;
 
 
 namespace TesterAt

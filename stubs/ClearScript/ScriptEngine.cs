@@ -51,21 +51,22 @@ namespace Microsoft.ClearScript
             });
         }
 
+        public object Evaluate(string code)
+        {
+            object result = null;
+            RunTop(() => result = Eval(new Parser(code).ParseExpressionOnly()));
+            return result;
+        }
+
         /// <summary>"name = value" assigns; anything else is evaluated and returned as text.</summary>
         public string ExecuteCommand(string command)
         {
-            string result = "";
-            RunTop(() =>
-            {
-                List<Stmt> block = null;
-                try { block = new Parser(command).ParseBlock(); }
-                catch (ScriptEngineException) { }
-                if (block != null && block.Count == 1 && block[0] is AssignStmt)
-                    Exec(block);
-                else
-                    result = Str(Eval(new Parser(command).ParseExpressionOnly()));
-            });
-            return result;
+            List<Stmt> block = null;
+            try { block = new Parser(command).ParseBlock(); }
+            catch (ScriptEngineException) { }
+            if (block == null || block.Count != 1 || !(block[0] is AssignStmt)) return Str(Evaluate(command));
+            RunTop(() => Exec(block));
+            return "";
         }
 
         public void Interrupt()

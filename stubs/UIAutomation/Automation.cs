@@ -22,7 +22,7 @@ namespace System.Windows.Automation
 
     public class ElementNotAvailableException : InvalidOperationException
     {
-        public ElementNotAvailableException(string message) : base(message) { }
+        public ElementNotAvailableException() : base("The element is not available.") { }
     }
 
     public class AutomationIdentifier
@@ -168,7 +168,7 @@ namespace System.Windows.Automation
         public static AutomationElement FromHandle(IntPtr hwnd)
         {
             Control c = Application.OpenForms.Cast<Form>().Select(f => UI(f, () => FromHandleIn(f, hwnd))).FirstOrDefault(x => x != null);
-            if (c == null) throw new ElementNotAvailableException("No window has handle " + hwnd);
+            if (c == null) throw new ElementNotAvailableException();
             return new AutomationElement(c);
         }
 

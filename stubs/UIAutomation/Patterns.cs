@@ -221,6 +221,7 @@ namespace System.Windows.Automation
         {
             internal LegacyIAccessiblePatternInformation(AccessibleObject a)
             {
+                Name = a.Name ?? "";
                 Value = a.Value ?? "";
                 Role = (uint)a.Role;
                 State = (uint)a.State;
@@ -231,6 +232,7 @@ namespace System.Windows.Automation
                 ChildId = 0;
             }
 
+            public string Name { get; private set; }
             public string Value { get; private set; }
             public uint Role { get; private set; }
             public uint State { get; private set; }
