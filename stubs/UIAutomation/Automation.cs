@@ -238,6 +238,8 @@ namespace System.Windows.Automation
                     foreach (object o in ((ListBox)Control).Items) list.Add(new AutomationElement(null, new ListEntry(o), Owner));
                 else if (Control is TreeView)
                     foreach (TreeNode n in ((TreeView)Control).Nodes) list.Add(new AutomationElement(null, n, Owner));
+                else if (Control is ToolStrip)
+                    foreach (ToolStripItem i in ((ToolStrip)Control).Items) if (i.Visible) list.Add(new AutomationElement(null, i, Owner));
                 else if (Control is DataGridView)
                     foreach (DataGridViewRow r in ((DataGridView)Control).Rows) if (!r.IsNewRow) list.Add(new AutomationElement(null, r, Owner));
                 foreach (Control c in Control.Controls.Cast<Control>().Reverse()) if (c.Visible) list.Add(new AutomationElement(c));
@@ -285,6 +287,7 @@ namespace System.Windows.Automation
                 if (Item is string) return (string)Item;
                 if (Item is ListEntry) return ((ListControl)Owner).GetItemText(((ListEntry)Item).Value);
                 if (Item is TreeNode) return ((TreeNode)Item).Text;
+                if (Item is ToolStripItem) return ((ToolStripItem)Item).Text;
                 if (Item is DataGridViewRow) return "Row " + ((DataGridViewRow)Item).Index;
                 if (Item is DataGridViewCell)
                 {
@@ -302,6 +305,9 @@ namespace System.Windows.Automation
             if (Item is string) return ControlType.Button;
             if (Item is ListEntry) return ControlType.ListItem;
             if (Item is TreeNode) return ControlType.TreeItem;
+            if (Item is ToolStripMenuItem) return ControlType.MenuItem;
+            if (Item is ToolStripSeparator) return ControlType.Separator;
+            if (Item is ToolStripItem) return ControlType.Button;
             if (Item is DataGridViewRow) return ControlType.DataItem;
             if (Item is DataGridViewCell) return ControlType.Edit;
             Control c = Control;
@@ -348,6 +354,7 @@ namespace System.Windows.Automation
                 else
                 {
                     if (Item is TreeNode) r = ((TreeNode)Item).Bounds;
+                    else if (Item is ToolStripItem) r = ((ToolStripItem)Item).Bounds;
                     else if (Item is DataGridViewRow) r = ((DataGridView)Owner).GetRowDisplayRectangle(((DataGridViewRow)Item).Index, false);
                     else if (Item is DataGridViewCell) r = ((DataGridView)Owner).GetCellDisplayRectangle(((DataGridViewCell)Item).ColumnIndex, ((DataGridViewCell)Item).RowIndex, false);
                     else if (Item is string) r = new System.Drawing.Rectangle(Owner.Width - 18, 0, 18, Owner.Height);

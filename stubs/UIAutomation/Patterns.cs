@@ -8,7 +8,7 @@ namespace System.Windows.Automation
     public class InvokePattern
     {
         public static readonly AutomationPattern Pattern = new AutomationPattern("Invoke", e =>
-            e.Owner != null && (e.Item is string || (e.Item == null && (e.Control is ButtonBase || e.Control is LinkLabel || e.Control is Label))) ? new InvokePattern(e) : null);
+            e.Owner != null && (e.Item is string || e.Item is ToolStripItem || (e.Item == null && (e.Control is ButtonBase || e.Control is LinkLabel || e.Control is Label))) ? new InvokePattern(e) : null);
 
         readonly AutomationElement e;
 
@@ -17,12 +17,13 @@ namespace System.Windows.Automation
             this.e = e;
         }
 
-        /// <summary>Clicks a button; the drop-down button of a combo box opens or closes its list.</summary>
+        /// <summary>Clicks a button or tool-strip item; the drop-down button of a combo box opens or closes its list.</summary>
         public void Invoke()
         {
             e.UI(() =>
             {
                 if (e.Item is string) ((ComboBox)e.Owner).DroppedDown = !((ComboBox)e.Owner).DroppedDown;
+                else if (e.Item is ToolStripItem) ((ToolStripItem)e.Item).PerformClick();
                 else if (e.Control is Button) ((Button)e.Control).PerformClick();
                 else typeof(Control).GetMethod("OnClick", Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.Instance).Invoke(e.Control, new object[] { EventArgs.Empty });
             });
@@ -213,15 +214,16 @@ namespace System.Windows.Automation
 
         public LegacyIAccessiblePatternInformation Current
         {
-            get { return e.UI(() => new LegacyIAccessiblePatternInformation(e.Control.AccessibilityObject)); }
+            get { return e.UI(() => new LegacyIAccessiblePatternInformation(e.Control.AccessibilityObject, e.Name())); }
         }
 
         /// <summary>The control's accessibility object, read when Current is taken.</summary>
         public struct LegacyIAccessiblePatternInformation
         {
-            internal LegacyIAccessiblePatternInformation(AccessibleObject a)
+            // Without an accessible name of its own, a control is named as its element is.
+            internal LegacyIAccessiblePatternInformation(AccessibleObject a, string name)
             {
-                Name = a.Name ?? "";
+                Name = a.Name ?? name;
                 Value = a.Value ?? "";
                 Role = (uint)a.Role;
                 State = (uint)a.State;
