@@ -239,7 +239,10 @@ namespace System.Windows.Automation
                 else if (Control is TreeView)
                     foreach (TreeNode n in ((TreeView)Control).Nodes) list.Add(new AutomationElement(null, n, Owner));
                 else if (Control is ToolStrip)
-                    foreach (ToolStripItem i in ((ToolStrip)Control).Items) if (i.Visible) list.Add(new AutomationElement(null, i, Owner));
+                {
+                    foreach (ToolStripItem i in ((ToolStrip)Control).Items)
+                        if (i.Visible) list.Add(new AutomationElement(null, i, Owner));
+                }
                 else if (Control is DataGridView)
                     foreach (DataGridViewRow r in ((DataGridView)Control).Rows) if (!r.IsNewRow) list.Add(new AutomationElement(null, r, Owner));
                 foreach (Control c in Control.Controls.Cast<Control>().Reverse()) if (c.Visible) list.Add(new AutomationElement(c));
