@@ -87,6 +87,15 @@ namespace TesterAt
         /// </summary>
         private static TouchAction T1 = null;
 
+        /// <summary>
+        /// The chain a step adds to; the first step after a reset starts a new one on the current
+        /// driver.
+        /// </summary>
+        private static TouchAction Touch
+        {
+            get { return T1 = T1 ?? new TouchAction(Andriver); }
+        }
+
         private OR oRep = new OR();
         private Report rp = new Report();
         private Support sp = new Support();
@@ -325,13 +334,14 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// This function currently has no effect on the driver options.
+        /// This function sets the javascriptEnabled capability of the driver options.
         /// </summary>
         /// <param name="bcap"></param>
         public void SetJavaScriptCapability(bool bcap)
         {
             try
             {
+                appOptions.AddAdditionalCapability("javascriptEnabled", bcap);
             }
             catch (Exception e)
             {
@@ -1627,16 +1637,14 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// This function currently sends the app to the background; the key code passed in is not used.
+        /// This function presses the key with the given Android key code.
         /// </summary>
         /// <param name="iKeyCode"></param>
         public void KeyEvent(int iKeyCode)
         {
             try
             {
-                // The key code is not used. This call backgrounds the app with the library's
-                // default duration.
-                Andriver.BackgroundApp();
+                Andriver.PressKeyCode(iKeyCode);
                 return;
             }
             catch (Exception e)
@@ -1713,13 +1721,14 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// This function currently does not lock the device.
+        /// This function locks the device for iSec seconds.
         /// </summary>
         /// <param name="iSec"></param>
         public void LockDevice(int iSec)
         {
             try
             {
+                Andriver.Lock(iSec);
             }
             catch (Exception e)
             {
@@ -2428,7 +2437,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Press(ix, iy);
+                Touch.Press(ix, iy);
             }
             catch (Exception e)
             {
@@ -2473,7 +2482,7 @@ namespace TesterAt
                 ParseObjectString(str);
                 // The coordinates are offsets relative to the parsed element, not screen
                 // positions.
-                T1.Press(weAnd, ix, iy);
+                Touch.Press(weAnd, ix, iy);
             }
             catch (Exception e)
             {
@@ -2515,7 +2524,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Release();
+                Touch.Release();
             }
             catch (Exception e)
             {
@@ -2559,7 +2568,7 @@ namespace TesterAt
             try
             {
                 ParseObjectString(str);
-                T1.Tap(weAnd, ix, iy, ilng);
+                Touch.Tap(weAnd, ix, iy, ilng);
             }
             catch (Exception e)
             {
@@ -2601,7 +2610,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Tap(ix, iy, ilng);
+                Touch.Tap(ix, iy, ilng);
             }
             catch (Exception e)
             {
@@ -2643,7 +2652,7 @@ namespace TesterAt
             try
             {
                 // Passing null as the count leaves the tap count to the library default.
-                T1.Tap(ix, iy, null);
+                Touch.Tap(ix, iy, null);
             }
             catch (Exception e)
             {
@@ -2685,7 +2694,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Wait(ilng);
+                Touch.Wait(ilng);
             }
             catch (Exception e)
             {
@@ -2788,7 +2797,7 @@ namespace TesterAt
         {
             try
             {
-                T1.LongPress(ix, iy);
+                Touch.LongPress(ix, iy);
             }
             catch (Exception e)
             {
@@ -2831,7 +2840,7 @@ namespace TesterAt
             try
             {
                 ParseObjectString(str);
-                T1.LongPress(weAnd, ix, iy);
+                Touch.LongPress(weAnd, ix, iy);
             }
             catch (Exception e)
             {
@@ -2873,7 +2882,7 @@ namespace TesterAt
         {
             try
             {
-                T1.MoveTo(ix, iy);
+                Touch.MoveTo(ix, iy);
             }
             catch (Exception e)
             {
@@ -2915,7 +2924,7 @@ namespace TesterAt
             try
             {
                 ParseObjectString(str);
-                T1.MoveTo(weAnd, ix, iy);
+                Touch.MoveTo(weAnd, ix, iy);
             }
             catch (Exception e)
             {
