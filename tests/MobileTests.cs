@@ -36,7 +36,6 @@ namespace TesterAt.Tests
         public void Dispose()
         {
             server.Kill();
-            Process.Start("pkill", "-f \"chromedriver --port\"").WaitForExit();
         }
     }
 

@@ -31,19 +31,19 @@ namespace WebDriverStandIn
             string port = Option(args, "port", "4444");
             string chromedriver = Option(args, "chromedriver", "/usr/bin/chromedriver");
             int cdPort = FreePort();
-            Process cd = Process.Start(new ProcessStartInfo(chromedriver, "--port=" + cdPort) { UseShellExecute = false, RedirectStandardOutput = true });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { cd.Kill(); } catch (Exception) { } };
+            // chromedriver ends when this process does, however that ends.
+            string watch = chromedriver + " --port=" + cdPort + " >/dev/null & c=$!; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $c";
+            Process.Start(new ProcessStartInfo("sh", "-c \"" + watch + "\"") { UseShellExecute = false });
             chromedriverUrl = "http://127.0.0.1:" + cdPort;
             for (int i = 0; i < 100 && Forward("GET", "/status", null).Item1 != 200; i++) Thread.Sleep(100);
 
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(port));
             listener.Start();
             Console.WriteLine("WebDriverStandIn listening on 127.0.0.1:" + port);
             while (true)
             {
-                HttpListenerContext context = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                TcpClient client = listener.AcceptTcpClient();
+                ThreadPool.QueueUserWorkItem(_ => Serve(client));
             }
         }
 
@@ -100,24 +100,44 @@ namespace WebDriverStandIn
             return Json.Serialize(new Dictionary<string, object> { { "value", new Dictionary<string, object> { { "error", error }, { "message", message }, { "stacktrace", "" } } } });
         }
 
-        static void Serve(HttpListenerContext context)
+        /// <summary>Answers one HTTP request on the connection, then closes it.</summary>
+        static void Serve(TcpClient client)
         {
-            Tuple<int, string> answer;
-            try
+            using (client)
+            using (NetworkStream stream = client.GetStream())
             {
-                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                answer = Handle(context.Request.HttpMethod, context.Request.Url.AbsolutePath.TrimEnd('/'), body);
+                Tuple<int, string> answer;
+                try
+                {
+                    string[] request = ReadLine(stream).Split(' ');
+                    int length = 0;
+                    for (string header = ReadLine(stream); header != ""; header = ReadLine(stream))
+                        if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(header.Substring(15).Trim());
+                    byte[] body = new byte[length];
+                    for (int read = 0; read < length; ) read += stream.Read(body, read, length - read);
+                    answer = Handle(request[0], request[1].Split('?')[0].TrimEnd('/'), Encoding.UTF8.GetString(body));
+                }
+                catch (Exception e)
+                {
+                    answer = Tuple.Create(500, Error("unknown error", e.Message));
+                }
+                byte[] content = Encoding.UTF8.GetBytes(answer.Item2);
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + answer.Item1 + " " + (answer.Item1 == 200 ? "OK" : "Error") +
+                    "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");
+                stream.Write(head, 0, head.Length);
+                stream.Write(content, 0, content.Length);
             }
-            catch (Exception e)
+        }
+
+        static string ReadLine(Stream stream)
+        {
+            var line = new StringBuilder();
+            for (int b = stream.ReadByte(); b != '\n'; b = stream.ReadByte())
             {
-                answer = Tuple.Create(500, Error("unknown error", e.Message));
+                if (b < 0) throw new IOException("Connection closed");
+                if (b != '\r') line.Append((char)b);
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(answer.Item2);
-            context.Response.StatusCode = answer.Item1;
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            return line.ToString();
         }
 
         static Tuple<int, string> Ok(object value)
@@ -129,6 +149,11 @@ namespace WebDriverStandIn
         {
             Dictionary<string, object> p = string.IsNullOrWhiteSpace(body) ? new Dictionary<string, object>() : Json.Deserialize<Dictionary<string, object>>(body);
             if (method == "POST" && path == "/session") return NewSession(p);
+            if (path == "/shutdown")
+            {
+                new Thread(() => { Thread.Sleep(200); Environment.Exit(0); }).Start();
+                return Ok(null);
+            }
             if (method == "GET" && path == "/standin/state")
                 lock (Devices) return Ok(Devices.ToDictionary(kv => kv.Key, kv => (object)kv.Value.State()));
             Match m = Regex.Match(path, "^/session/([^/]+)(?:/(.*))?$");
