@@ -155,6 +155,18 @@ namespace TesterAt.Tests
         }
 
         [Fact]
+        public void StackTraceAndQuitTest()
+        {
+            TestFolder f = new TestFolder();
+            string result = f.Run("quit.vbs", "Logger.Pass \"one\", \"1\"\nutil.PrintOut util.StackTrace()\nutil.QuitTest\nLogger.Pass \"two\", \"2\"\n");
+
+            Assert.Equal("    at global code [Script Document:4:0] -> util.PrintOut util.StackTrace()", ExtremeTest.PrintValue);
+            Assert.Equal("Pass:1 ; Fail:0 ; Complete:1", result);
+            Assert.Contains("<td>Test Stoped</td>", f.Report("quit"));
+            Assert.True(ExtremeTest.isEnd);
+        }
+
+        [Fact]
         public void FailingHostCallGivesErrorRowAndRunGoesOn()
         {
             TestFolder f = new TestFolder();
