@@ -96,7 +96,9 @@ namespace TesterAt.Tests
                     "uia.SetRoot \"Window,automationid::aut\"\n" +
                     "util.PrintOut uia.GetProperty(\"CheckBox,automationid::chkAgree\", \"controltype\")\n" +
                     "uia.SearchElementByChildren\nuia.ResetRoot\nuia.SearchElementBySubtree\n" +
-                    "uia.Highlight \"" + Win + "Button,name::OK\"\n");
+                    "uia.Highlight \"" + Win + "Button,name::OK\"\n" +
+                    "uia.SetFocus \"" + Win + "Edit,automationid::txtName\"\nuia.ClickWithFocus \"" + Win + "Button,name::OK\"\n" +
+                    "uia.ClickRightWithFocus \"" + Win + "Button,name::OK\"\nuia.Click \"" + Win + "Button,name::OK\", 3, 3\n");
 
                 Assert.Equal("True\r\nclicked Ann\r\nright\r\nclicked Ann\r\nOK\r\n2 5\r\nControlType.CheckBox", ExtremeTest.PrintValue);
                 Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
