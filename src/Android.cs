@@ -440,8 +440,8 @@ namespace TesterAt
                 string[] obParams = strSplit.Split(new string[] { "^^jj" }, StringSplitOptions.None);
 
                 // The index is read in a separate first pass so that it is known before the
-                // lookup. It applies to this level only. A later level without its own Index part
-                // inherits the previous value, because indAnd is not reset between levels.
+                // lookup. It applies to this level only: indAnd starts from 0 at each level.
+                indAnd = 0;
                 for (int incIndex = 0; incIndex < obParams.Length; incIndex++)
                 {
                     string[] strParams = obParams[incIndex].Split(new[] { "::" }, StringSplitOptions.None);
@@ -487,6 +487,7 @@ namespace TesterAt
         {
             // This variant takes a single "By::value" pair with no chaining or index, and
             // suppresses lookup errors, which suits polling in Exist.
+            indAnd = 0;
             if (sObjstring.Contains("::") == false)
             {
                 sObjstring = oRep.GetObjects(sObjstring);
@@ -520,6 +521,7 @@ namespace TesterAt
 
                 string[] obParams = strSplit.Split(new string[] { "^^jj" }, StringSplitOptions.None);
 
+                indAnd2 = 0;
                 for (int incIndex = 0; incIndex < obParams.Length; incIndex++)
                 {
                     string[] strParams = obParams[incIndex].Split(new[] { "::" }, StringSplitOptions.None);
@@ -712,6 +714,7 @@ namespace TesterAt
             }
             catch (Exception e)
             {
+                weAnd = null;
                 if (bSuppress == true)
                 {
                     return;
@@ -913,7 +916,7 @@ namespace TesterAt
         public bool Exist(string sObjstring)
         {
             // A zero timeout means exactly one attempt. On the first pass x is 0, which is not
-            // greater than 0, and after one pass x is 200.
+            // greater than 0, and after one pass x is 100.
             int iTimeout = 0;
             weAnd = null;
             int x = 0;
@@ -932,10 +935,8 @@ namespace TesterAt
                 }
 
                 System.Threading.Thread.Sleep(100);
-                // x grows by 200 per pass while each pass sleeps only 100 ms. For example, with
-                // Timer 5 the loop stops once x passes 5000, after 26 passes and about 2.6 s of
-                // sleep plus lookup time.
-                x = x + 200;
+                // x counts the 100 ms slept on each pass.
+                x = x + 100;
             } while (weAnd == null);
 
             // weAnd is non-null only if some pass found the element, so this is the real result;
@@ -977,7 +978,7 @@ namespace TesterAt
                 }
 
                 System.Threading.Thread.Sleep(100);
-                x = x + 200;
+                x = x + 100;
             } while (weAnd == null);
 
             if (weAnd == null)

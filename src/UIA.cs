@@ -66,10 +66,8 @@ namespace TesterAt
                     try { hwnd = _element.Current.NativeWindowHandle; } catch { }
 
                     System.Threading.Thread.Sleep(100);
-                    // The counter grows by 200 ms each pass while the thread sleeps only 100 ms.
-                    // The wait is therefore about half the requested time plus lookup time. For
-                    // example, Timeout 5 breaks after about 26 passes, roughly 2.6 s of sleep.
-                    endtime = endtime + 200;
+                    // The counter grows by the 100 ms slept on each pass.
+                    endtime = endtime + 100;
                 }
 
                 if (hwnd > 0)
@@ -3490,8 +3488,9 @@ namespace TesterAt
                         }
                         else
                         {
+                            // getElements has already applied the step's index.
                             nextElem = getElements(elem, strObj2, bSupress);
-                            matchCount++;
+                            matchCount = reqIndex;
                             continue;
                         }
                     }
@@ -3504,7 +3503,7 @@ namespace TesterAt
                         else
                         {
                             nextElem = getElements(nextElem, strObj2, bSupress);
-                            matchCount++;
+                            matchCount = reqIndex;
                             continue;
                         }
                     }
@@ -3551,13 +3550,13 @@ namespace TesterAt
                                     {
                                         if (objVal != propValue)
                                         {
-                                            // One mismatch rejects this candidate and resets the
-                                            // count. Each candidate is therefore tested against
-                                            // all properties on its own. Because matchCount goes
-                                            // back to -1, though, the matches seen so far are no
-                                            // longer counted toward reqIndex.
+                                            // One mismatch rejects this candidate, and takes back
+                                            // its own count if an earlier property matched. Each
+                                            // candidate is therefore tested against all
+                                            // properties on its own, and the matches seen before
+                                            // it still count toward reqIndex.
                                             bSearch = false;
-                                            matchCount = -1;
+                                            if (bMatchFound) matchCount--;
                                             break;
                                         }
                                         else
@@ -3576,7 +3575,7 @@ namespace TesterAt
                                     {
                                         if (!System.Text.RegularExpressions.Regex.IsMatch(objVal, propValue.Substring(2, propValue.Length - 2)))
                                         {
-                                            matchCount = -1;
+                                            if (bMatchFound) matchCount--;
                                             bSearch = false;
                                             break;
                                         }
@@ -3599,7 +3598,7 @@ namespace TesterAt
 
                             // The candidate is taken when its running match count reaches the
                             // requested index. For example, INDEX::1 takes the second matching
-                            // element, provided no mismatch came in between.
+                            // element.
                             if (reqIndex == matchCount)
                             {
                                 nextElem = elemCol[f];

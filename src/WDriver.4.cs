@@ -1178,9 +1178,9 @@ namespace TesterAt
 
                 
 
-                // This first pass finds the index before any identifier is set. ind is never reset
-                // between levels, so the last Index in the whole string wins. It stays 0 if there
-                // is none.
+                // This first pass finds the index before any identifier is set. ind starts from 0 at
+                // each level, so each level takes its own Index. It stays 0 if there is none.
+                ind = 0;
                 for (int i = 0; i < sc.Length; i++)
                 {
                     String[] stringSeparator_s = new String[] { "::" };
@@ -1240,10 +1240,11 @@ namespace TesterAt
 
         /// <summary>
         /// Simpler form of ParseObjectString. It reads only the first key::value pair. It has no
-        /// levels or Index handling and does not reset we or ind.
+        /// levels or Index handling and does not reset we. It starts from index 0.
         /// </summary>
         private void ParseObjectStringSup(string sObjstring)
         {
+            ind = 0;
             
 
                     // A string with no "::" is looked up in the object repository by name, as in

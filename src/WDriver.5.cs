@@ -27,8 +27,8 @@ namespace TesterAt
         private void ParseObjectString2(string sObjstring)
         {
             // Both are reset on every call. If any step fails, we2 stays null here instead of
-            // keeping an element from an earlier lookup. ind2 is reset only here, not per step, so
-            // an index set in one step carries over to later steps that give none.
+            // keeping an element from an earlier lookup. ind2 is also reset at each step, so a
+            // step that gives no index takes the first match.
             we2 = null;
             ind2 = 0;
             // A string with no "::" is taken as a name and swapped for the locator stored in the
@@ -40,11 +40,12 @@ namespace TesterAt
             }
             // Example: "XPath:://div,Index::2>==>TagName::a" gives two steps. The first picks the
             // div at position 2. The second searches that div for <a> tags and, having no index of
-            // its own, also takes position 2.
+            // its own, takes the first.
             String[] aSplit1 = sObjstring.Split(new[] { ">==>" }, StringSplitOptions.None);
             for (int j = 0; j < aSplit1.Length; j++)
             {
                 string aString = aSplit1[j];
+                ind2 = 0;
                 string sRegexPattern = ",Index::";
                 // ",Index::" is matched without regard to case and marked with "^^jj", so the
                 // index can be split away from the locator. A comma not followed by "Index::"
@@ -203,8 +204,8 @@ namespace TesterAt
 
         /// <summary>
         /// Searches inside the current we, not the whole page, and replaces we with the match at
-        /// ind. All errors are swallowed, including a null we, so a failed step leaves we
-        /// unchanged.
+        /// ind. All errors are swallowed, including a null we, and a failed step leaves we null,
+        /// so no element is found.
         /// </summary>
         private void setIdentifierNext(string sBy, string sVal, bool bSuppress)
         {
@@ -241,6 +242,7 @@ namespace TesterAt
             }
             catch (Exception)
             {
+                we = null;
             }
         }
 
@@ -413,10 +415,8 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// Polls until the element is found or the time runs out. Timer is in seconds. k grows by
-        /// 200 on each pass while the sleep is only 100 ms, so the wait lasts about half of Timer
-        /// plus the lookup time. Example: Timer = 3 gives 16 tries, at k = 0, 200, …, 3000, with
-        /// about 1.6 s of sleep in total.
+        /// Polls until the element is found or the time runs out. Timer is in seconds. k counts
+        /// the 100 ms slept on each pass, so the wait lasts about Timer plus the lookup time.
         /// </summary>
         public bool Exist(string sObjstring, int Timer)
         {
@@ -441,7 +441,7 @@ namespace TesterAt
                 catch { }
                 // The sleep comes after the lookup, so even a successful first try costs 100 ms.
                 Thread.Sleep(100);
-                k = k + 200;
+                k = k + 100;
             } while (we == null);
             if (we == null) { return (false); } else { return (true); }
 

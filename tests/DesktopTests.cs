@@ -21,34 +21,13 @@ namespace TesterAt.Tests
         public Panel Picture;
         readonly Thread ui;
 
-        public AppUnderTest()
+        /// <summary>Shows the form that build makes, or the test form.</summary>
+        public AppUnderTest(Func<Form> build = null)
         {
             ManualResetEvent shown = new ManualResetEvent(false);
             ui = new Thread(() =>
             {
-                Form = new Form { Name = "aut", Text = "AUT", StartPosition = FormStartPosition.Manual, Location = new Point(100, 100), Size = new Size(560, 420) };
-                Name = new TextBox { Name = "txtName", Location = new Point(10, 10), Width = 150 };
-                Agree = new CheckBox { Name = "chkAgree", Text = "Agree", Location = new Point(170, 10) };
-                Button ok = new Button { Name = "btnOk", Text = "OK", Location = new Point(280, 10) };
-                ok.Click += (s, e) => Result.Text = "clicked " + Name.Text;
-                ok.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) Result.Text = "right"; };
-                Result = new Label { Name = "lblResult", Text = "none", Location = new Point(370, 14), Width = 150 };
-                Color = new ComboBox { Name = "cmbColor", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 40), Width = 150 };
-                Color.Items.AddRange(new object[] { "Red", "Green", "Blue" });
-                Tree = new TreeView { Name = "tree", Location = new Point(10, 70), Size = new Size(150, 120) };
-                TreeNode root = Tree.Nodes.Add("Root");
-                root.Nodes.Add("Child").Nodes.Add("Leaf");
-                Tree.Nodes.Add("Other");
-                Grid = new DataGridView { Name = "grid", Location = new Point(170, 70), Size = new Size(300, 120), AllowUserToAddRows = false };
-                Grid.Columns.Add("name", "Name");
-                Grid.Columns.Add("age", "Age");
-                Grid.Rows.Add("Ann", "31");
-                Grid.Rows.Add("Bob", "42");
-                Picture = new Panel { Name = "pic", Location = new Point(10, 220), Size = new Size(60, 40), BackColor = System.Drawing.Color.Black };
-                Panel mark = new Panel { Location = new Point(7, 5), Size = new Size(11, 13), BackColor = System.Drawing.Color.FromArgb(250, 20, 200) };
-                Picture.Controls.Add(mark);
-                mark.Click += (s, e) => Result.Text = "image";
-                Form.Controls.AddRange(new Control[] { Name, Agree, ok, Result, Color, Tree, Grid, Picture });
+                Form = build == null ? Build() : build();
                 Form.Shown += (s, e) => shown.Set();
                 Application.Run(Form);
             });
@@ -57,6 +36,34 @@ namespace TesterAt.Tests
             ui.Start();
             shown.WaitOne(10000);
             Thread.Sleep(500);
+        }
+
+        Form Build()
+        {
+            Form = new Form { Name = "aut", Text = "AUT", StartPosition = FormStartPosition.Manual, Location = new Point(100, 100), Size = new Size(560, 420) };
+            Name = new TextBox { Name = "txtName", Location = new Point(10, 10), Width = 150 };
+            Agree = new CheckBox { Name = "chkAgree", Text = "Agree", Location = new Point(170, 10) };
+            Button ok = new Button { Name = "btnOk", Text = "OK", Location = new Point(280, 10) };
+            ok.Click += (s, e) => Result.Text = "clicked " + Name.Text;
+            ok.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) Result.Text = "right"; };
+            Result = new Label { Name = "lblResult", Text = "none", Location = new Point(370, 14), Width = 150 };
+            Color = new ComboBox { Name = "cmbColor", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 40), Width = 150 };
+            Color.Items.AddRange(new object[] { "Red", "Green", "Blue" });
+            Tree = new TreeView { Name = "tree", Location = new Point(10, 70), Size = new Size(150, 120) };
+            TreeNode root = Tree.Nodes.Add("Root");
+            root.Nodes.Add("Child").Nodes.Add("Leaf");
+            Tree.Nodes.Add("Other");
+            Grid = new DataGridView { Name = "grid", Location = new Point(170, 70), Size = new Size(300, 120), AllowUserToAddRows = false };
+            Grid.Columns.Add("name", "Name");
+            Grid.Columns.Add("age", "Age");
+            Grid.Rows.Add("Ann", "31");
+            Grid.Rows.Add("Bob", "42");
+            Picture = new Panel { Name = "pic", Location = new Point(10, 220), Size = new Size(60, 40), BackColor = System.Drawing.Color.Black };
+            Panel mark = new Panel { Location = new Point(7, 5), Size = new Size(11, 13), BackColor = System.Drawing.Color.FromArgb(250, 20, 200) };
+            Picture.Controls.Add(mark);
+            mark.Click += (s, e) => Result.Text = "image";
+            Form.Controls.AddRange(new Control[] { Name, Agree, ok, Result, Color, Tree, Grid, Picture });
+            return Form;
         }
 
         public T On<T>(Func<T> f)
@@ -192,6 +199,34 @@ namespace TesterAt.Tests
 
                 string where = "Left: " + (mark.X - 2) + ", Top: " + (mark.Y - 2) + ", Right: " + (mark.X + 13) + ", Bottom: " + (mark.Y + 15);
                 Assert.Equal(where + "\r\n" + where + "\r\nimage", ExtremeTest.PrintValue);
+            }
+        }
+
+        [Fact]
+        public void IdeToolbarTabsAndEditor()
+        {
+            TestFolder f = new TestFolder();
+            string first = f.Write("first.vbs", "util.PrintOut \"one\"\n");
+            using (new AppUnderTest(() =>
+            {
+                ExtremeTest.mnForm = new ExtremeTest();
+                ExtremeTest.mnForm.InitializeComponent();
+                ExtremeTest.mnForm.LaunchTab(first);
+                return ExtremeTest.mnForm;
+            }))
+            {
+                try
+                {
+                    const string Ide = "Window,name::ExtremeTest>==>";
+                    f.Run("ide.vbs",
+                        "util.PrintOut uia.GetProperty(\"" + Ide + "ToolBar>==>Button,name::r|^(Run|Stop)$,index::1\", \"name\")\n" +
+                        "util.PrintOut uia.GetProperty(\"" + Ide + "OBJECT,name::Run,index::1\", \"controltype\")\n");
+                    Assert.Equal("Stop\r\nControlType.Button", ExtremeTest.PrintValue);
+                }
+                finally
+                {
+                    ExtremeTest.mnForm = null;
+                }
             }
         }
     }

@@ -126,6 +126,21 @@ namespace TesterAt.Tests
         }
 
         [Fact]
+        public void ObjectStringLevelsIndexAndExist()
+        {
+            TestFolder f = new TestFolder();
+            string printed = Web(
+                "wd.SetImplicitWait 0\nwd.Click \"classname::item,Index::2>==>tagname::button\"\n" +
+                "util.PrintOut wd.GetText(\"classname::item,Index::2>==>tagname::button\")\nutil.PrintOut wd.Exist(\"id::list\")\n" +
+                "util.PrintOut \"[\" & wd.GetText(\"id::list>==>id::nothere\") & \"]\"\n" +
+                "wd.Click \"id::later\"\nutil.PrintOut wd.Exist(\"id::late\", 5)\n", f);
+
+            Assert.Equal("C clicked\r\nTrue\r\n[]\r\nTrue", printed);
+            Assert.Equal("Pass:0 ; Fail:1 ; Complete:0", result);
+            Assert.Contains("<td>GetText</td>", f.Report("web"));
+        }
+
+        [Fact]
         public void RemoteDriverAtChromedriverUrl()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
