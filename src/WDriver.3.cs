@@ -296,9 +296,11 @@ namespace TesterAt
       {
             try
             {
-                // ffOptions is read at the moment the driver is created. Changes made to the
-                // options after this line do not affect the browser that is already running. The
-                // new driver replaces the field without quitting any earlier driver.
+                // ffOptions, with the profile when one was made, is read at the moment the driver
+                // is created. Changes made to the options after this line do not affect the
+                // browser that is already running. The new driver replaces the field without
+                // quitting any earlier driver.
+                if (prof != null) ffOptions.Profile = prof;
                 driver = new FirefoxDriver(Binary, ffOptions);
 
 
@@ -345,6 +347,7 @@ namespace TesterAt
            {
                 // TimeSpan.FromSeconds throws for NaN and for values beyond the TimeSpan range.
                 // That error surfaces through the same prompt as a driver start failure.
+                if (prof != null) ffOptions.Profile = prof;
                 driver = new FirefoxDriver(Binary, ffOptions, TimeSpan.FromSeconds(iTime));
 
             }
@@ -391,6 +394,7 @@ namespace TesterAt
             {
                 // If InitializeFireFoxOptions was never called, ffOptions is passed as it stands.
                 // Any failure that results goes through the prompt below.
+                if (prof != null) ffOptions.Profile = prof;
                 driver = new FirefoxDriver(ffOptions);
 
             }

@@ -9,10 +9,10 @@ namespace TesterAt.Tests
     {
         static readonly string Drivers = Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(StandIn.Exe))));
 
-        string Browse(string setUp)
+        string Browse(string setUp, string end = "wd.Quit\n")
         {
             TestFolder f = new TestFolder();
-            string result = f.Run("browser.vbs", setUp + "wd.NavigateToUrl \"" + WebTests.Page + "\"\nutil.PrintOut wd.GetTitle()\nwd.Quit\n");
+            string result = f.Run("browser.vbs", setUp + "wd.NavigateToUrl \"" + WebTests.Page + "\"\nutil.PrintOut wd.GetTitle()\n" + end);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
             return ExtremeTest.PrintValue;
         }
@@ -23,7 +23,17 @@ namespace TesterAt.Tests
             Assert.Equal("Login", Browse(
                 "wd.InitializeFireFoxOptions\nwd.AddArgument_FireFoxOptions \"-headless\"\nwd.AcceptInsecureCertificates_FireFoxOptions True\n" +
                 "wd.InitializeProxy\nwd.SetHTTP_Proxy \"127.0.0.1:9\"\nwd.SetProxy_FireFoxOptions\n" +
-                "wd.InitializeFireFoxDriver \"" + Drivers + "\"\n"));
+                "wd.InitializeFireFoxProfile\nwd.SetPreference_FirefoxProfile \"xt.mark\", \"made by the script\"\n" +
+                "wd.InitializeFireFoxDriver \"" + Drivers + "\"\n", ""));
+            try
+            {
+                string profile = (string)((OpenQA.Selenium.Remote.RemoteWebDriver)WDriver.driver).Capabilities.GetCapability("moz:profile");
+                Assert.Contains("user_pref(\"xt.mark\", \"made by the script\");", File.ReadAllText(Path.Combine(profile, "user.js")));
+            }
+            finally
+            {
+                WDriver.driver.Quit();
+            }
         }
 
         [Fact]

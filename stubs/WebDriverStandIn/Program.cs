@@ -190,6 +190,21 @@ namespace WebDriverStandIn
             {
                 var value = (Dictionary<string, object>)Json.Deserialize<Dictionary<string, object>>(r.Item2)["value"];
                 lock (Devices) Devices[(string)value["sessionId"]] = new Device((string)value["sessionId"], caps);
+                // A Firefox profile comes as a zipped folder; it is unpacked, as geckodriver does,
+                // and its folder is named in the session's capabilities.
+                object ff, zip;
+                if (caps.TryGetValue("moz:firefoxOptions", out ff) && ((Dictionary<string, object>)ff).TryGetValue("profile", out zip))
+                {
+                    string dir = Path.Combine(Path.GetTempPath(), "standin-profile-" + value["sessionId"]);
+                    using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(Convert.FromBase64String((string)zip))))
+                        foreach (var entry in archive.Entries.Where(e => e.Name != ""))
+                        {
+                            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, entry.FullName)));
+                            using (Stream from = entry.Open(), to = File.Create(Path.Combine(dir, entry.FullName))) from.CopyTo(to);
+                        }
+                    ((Dictionary<string, object>)value["capabilities"])["moz:profile"] = dir;
+                    r = Ok(value);
+                }
             }
             return r;
         }
