@@ -1299,8 +1299,8 @@ namespace TesterAt
             try
             {
                 // The second argument is null, so only the language is passed and no string file
-                // is named.
-                return Andriver.GetAppStringDictionary(sScript, null).ToString();
+                // is named. The strings come back as key=value pairs joined by "; ".
+                return string.Join("; ", Andriver.GetAppStringDictionary(sScript, null).Select(kv => kv.Key + "=" + kv.Value));
             }
             catch (Exception e)
             {
@@ -2735,9 +2735,10 @@ namespace TesterAt
         /// </summary>
         public void PerformMultiAction_TouchAction()
         {
-            // The MultiAction is created empty, with no touch actions added to it, and then
-            // performed.
+            // The chain that the touch-action calls built is added to a new MultiAction, which is
+            // then performed.
             MultiAction M1 = new MultiAction(Andriver);
+            M1.Add(T1);
             Andriver.PerformMultiAction(M1);
         }
 

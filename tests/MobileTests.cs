@@ -83,9 +83,9 @@ namespace TesterAt.Tests
                 "app.InstallApp \"/data/apps/notes.apk\"\nutil.PrintOut app.IsAppInstalled(\"notes\") & app.IsAppInstalled(\"com.shop\")\n" +
                 "app.RemoveApp \"com.shop\"\nutil.PrintOut app.IsAppInstalled(\"com.shop\")\n" +
                 "app.InstallApp \"com.shop.apk\"\napp.CloseApp\napp.LaunchApp\napp.ResetApp\napp.BackgroundApp 0\n" +
-                "util.PrintOut app.GetAppStrings(\"en\") <> \"\"\n");
+                "util.PrintOut app.GetAppStrings(\"en\")\n");
 
-            Assert.Equal("TrueTrue\r\nFalse\r\nTrue", printed);
+            Assert.Equal("TrueTrue\r\nFalse\r\napp_name=com.shop; language=en", printed);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
             Assert.Contains("\"apps\":[\"com.shop\",\"notes\"],\"running\":\"com.shop\"", standIn.State());
             Assert.Contains("\"backgrounded\":1", standIn.State());
@@ -124,9 +124,10 @@ namespace TesterAt.Tests
                 "app.LongPress_TouchAction \"id::keys\", 2, 2\napp.MoveTo_TouchAction \"id::agree\", 1, 1\napp.Release_TouchAction\napp.Cancel_TouchAction\napp.Perform_TouchAction\n" +
                 "app.Tap_TouchAction \"id::agree\", 2, 2, 1\napp.Perform_TouchAction\nutil.PrintOut app.IsSelected(\"id::agree\")\napp.Reset_TouchAction\n" +
                 "app.MoveTo_TouchAction 1, 1\napp.Tap_TouchAction 3, 3\napp.LongPress_TouchAction 4, 4\napp.Press_TouchAction 5, 5\napp.Release_TouchAction\napp.Perform_TouchAction\n" +
-                "app.PerformMultiAction_TouchAction\n");
+                "app.Reset_TouchAction\napp.Press_TouchAction \"id::agree\", 2, 2\napp.Release_TouchAction\napp.PerformMultiAction_TouchAction\n" +
+                "util.PrintOut app.IsSelected(\"id::agree\")\n");
 
-            Assert.Equal("Welcome Bo\r\nTrue", printed);
+            Assert.Equal("Welcome Bo\r\nTrue\r\nFalse", printed);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
         }
 

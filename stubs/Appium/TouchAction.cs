@@ -63,5 +63,11 @@ namespace OpenQA.Selenium.Appium.MultiTouch
         public MultiAction(AppiumDriver<IWebElement> driver)
         {
         }
+
+        public MultiAction Add(TouchAction action)
+        {
+            Actions.Add(action);
+            return this;
+        }
     }
 }
