@@ -132,7 +132,7 @@ System.Windows.Forms.Screen.PrimaryScreen.Bounds.Y,
             System.Drawing.Rectangle newBmp = new System.Drawing.Rectangle(0,
 0, template.Width, template.Height);
             System.Drawing.Imaging.PixelFormat pixelFormat =
-System.Drawing.Imaging.PixelFormat.Format32bppArgb;
+System.Drawing.Imaging.PixelFormat.Format24bppRgb;
             System.Drawing.Imaging.BitmapData templateData =
 template.LockBits(newBmp,
 System.Drawing.Imaging.ImageLockMode.ReadOnly, pixelFormat);
@@ -174,9 +174,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                         byte* ptrFirstScreenPixel = pScreen;
                         byte* ptrFirstTemplatePixel = pTemplate;
 
-                        // Saves the candidate start and steps the running pointer on, so the
-                        // comparison can be undone afterwards.
-                        byte* ptrBackScreenPixel = pScreen++;
+                        // Saves the candidate start, so the comparison can be undone afterwards.
+                        byte* ptrBackScreenPixel = pScreen;
 
                         for (int yTemp = 0; yTemp < templateHeight; yTemp++)
                         {

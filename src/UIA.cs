@@ -2543,7 +2543,8 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// index is not used here. This focuses the focusable descendant at iNode itself.
+        /// The tree is the focusable descendant at iNode. index is then counted inside it, with the
+        /// tree itself skipped by the +1, and that node is focused.
         /// </summary>
         public void SelectTreeNode(string strObject, int iNode, int index)
         {
@@ -2553,7 +2554,7 @@ namespace TesterAt
 
                 //Get All the Children
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
-                AutomationElement Exp = col[iNode];
+                AutomationElement Exp = col[iNode].FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true))[index + 1];
 
                 Exp.SetFocus();
             }

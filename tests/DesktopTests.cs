@@ -119,6 +119,8 @@ namespace TesterAt.Tests
             using (AppUnderTest app = new AppUnderTest())
             {
                 TestFolder f = new TestFolder();
+                f.Run("node.vbs", "uia.SelectTreeNode \"" + Win + "Tree,automationid::tree\", 0, 3\n");
+                Assert.Equal("Other", app.On(() => app.Tree.SelectedNode.Text));
                 f.Run("items.vbs",
                     "uia.Expand \"" + Win + "ComboBox,automationid::cmbColor\"\n" +
                     "uia.Collapse \"" + Win + "ComboBox,automationid::cmbColor\"\n" +
@@ -126,6 +128,7 @@ namespace TesterAt.Tests
                     "util.PrintOut uia.GetProperty(\"" + Win + "ComboBox,automationid::cmbColor\", \"name\")\n" +
                     "uia.SelectTreeNode \"" + Win + "Tree,automationid::tree\", \"Root;Child\"\n" +
                     "uia.ExpandTreeNode \"" + Win + "Tree,automationid::tree\", 0\n" +
+
                     "uia.CollapseTreeNode \"" + Win + "Tree,automationid::tree\", \"Other\"\n" +
                     "uia.SetCellData \"" + Win + "DataGrid,automationid::grid\", 1, 1, \"43\"\n" +
                     "util.PrintOut uia.GetCellData(\"" + Win + "DataGrid,automationid::grid\", 1, 0) & \" \" & uia.GetCellData(\"" + Win + "DataGrid,automationid::grid\", 1, 1)\n");
@@ -193,12 +196,14 @@ namespace TesterAt.Tests
                 f.Run("img.vbs",
                     "util.PrintOut img.GetImageLocation(\"" + part + "\")\n" +
                     "util.PrintOut img.GetImageLocation(\"" + screen + "\", \"" + part + "\")\n" +
+                    "util.PrintOut img.searchBitmap99(\"" + part + "\", 0, 0)\n" +
                     "img.ClickImage \"" + part + "\", 5, 5\n" +
                     "util.PrintOut uia.GetProperty(\"" + Win + "Text,automationid::lblResult\", \"name\")\n" +
                     "img.RightClickImage \"" + part + "\"\nimg.DoubleClickImage \"" + part + "\", 5, 5\nimg.HighlightImage \"" + part + "\"\n");
 
                 string where = "Left: " + (mark.X - 2) + ", Top: " + (mark.Y - 2) + ", Right: " + (mark.X + 13) + ", Bottom: " + (mark.Y + 15);
-                Assert.Equal(where + "\r\n" + where + "\r\nimage", ExtremeTest.PrintValue);
+                string at = "{X=" + (mark.X - 2) + ",Y=" + (mark.Y - 2) + ",Width=15,Height=17}";
+                Assert.Equal(where + "\r\n" + where + "\r\n" + at + "\r\nimage", ExtremeTest.PrintValue);
             }
         }
 
@@ -207,10 +212,13 @@ namespace TesterAt.Tests
         {
             TestFolder f = new TestFolder();
             string first = f.Write("first.vbs", "util.PrintOut \"one\"\n");
+            string second = f.Write("second.vbs", "util.PrintOut \"two\"\n");
             using (new AppUnderTest(() =>
             {
                 ExtremeTest.mnForm = new ExtremeTest();
                 ExtremeTest.mnForm.InitializeComponent();
+                ExtremeTest.mnForm.LaunchTab(first);
+                ExtremeTest.mnForm.LaunchTab(second);
                 ExtremeTest.mnForm.LaunchTab(first);
                 return ExtremeTest.mnForm;
             }))
@@ -220,8 +228,11 @@ namespace TesterAt.Tests
                     const string Ide = "Window,name::ExtremeTest>==>";
                     f.Run("ide.vbs",
                         "util.PrintOut uia.GetProperty(\"" + Ide + "ToolBar>==>Button,name::r|^(Run|Stop)$,index::1\", \"name\")\n" +
-                        "util.PrintOut uia.GetProperty(\"" + Ide + "OBJECT,name::Run,index::1\", \"controltype\")\n");
-                    Assert.Equal("Stop\r\nControlType.Button", ExtremeTest.PrintValue);
+                        "util.PrintOut uia.GetProperty(\"" + Ide + "OBJECT,name::Run,index::1\", \"controltype\")\n" +
+                        "uia.Select \"" + Ide + "TabItem,name::second.vbs\"\n" +
+                        "util.PrintOut uia.GetLegacyProperty(\"" + Ide + "Edit,automationid::editor\", \"VALUE\")\n" +
+                        "util.PrintOut uia.GetLegacyProperty(\"" + Ide + "Edit,automationid::editor\", \"ROLE\")\n");
+                    Assert.Equal("Stop\r\nControlType.Button\r\nutil.PrintOut \"two\"\n\r\n42", ExtremeTest.PrintValue);
                 }
                 finally
                 {

@@ -181,6 +181,8 @@ namespace System.Windows.Automation
         /// <summary>Runs f on the UI thread of c.</summary>
         internal static T UI<T>(Control c, Func<T> f)
         {
+            // A control never shown (a tab page not in front) has no handle; its parent's thread runs it.
+            while (c != null && !c.IsHandleCreated) c = c.Parent;
             if (c != null && c.IsHandleCreated && c.InvokeRequired) return (T)c.Invoke(f);
             return f();
         }
@@ -245,7 +247,8 @@ namespace System.Windows.Automation
                 }
                 else if (Control is DataGridView)
                     foreach (DataGridViewRow r in ((DataGridView)Control).Rows) if (!r.IsNewRow) list.Add(new AutomationElement(null, r, Owner));
-                foreach (Control c in Control.Controls.Cast<Control>().Reverse()) if (c.Visible) list.Add(new AutomationElement(c));
+                // Every page of a tab control is its tab item, shown or not.
+                foreach (Control c in Control.Controls.Cast<Control>().Reverse()) if (c.Visible || c is TabPage) list.Add(new AutomationElement(c));
                 return list;
             });
         }

@@ -1,5 +1,6 @@
 // Stand-in for the control patterns of System.Windows.Automation (see Automation.cs): each acts on
 // the Windows Forms control or item behind its element, on the control's UI thread.
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -214,18 +215,33 @@ namespace System.Windows.Automation
 
         public LegacyIAccessiblePatternInformation Current
         {
-            get { return e.UI(() => new LegacyIAccessiblePatternInformation(e.Control.AccessibilityObject, e.Name())); }
+            get { return e.UI(() => new LegacyIAccessiblePatternInformation(e.Control.AccessibilityObject, e.Name(), e.Control, e.Type())); }
         }
+
+        // The role each element type gives, for a control whose accessibility data leaves it Default.
+        static readonly Dictionary<ControlType, AccessibleRole> Roles = new Dictionary<ControlType, AccessibleRole>
+        {
+            { ControlType.Window, AccessibleRole.Window }, { ControlType.Pane, AccessibleRole.Pane }, { ControlType.Edit, AccessibleRole.Text },
+            { ControlType.Text, AccessibleRole.StaticText }, { ControlType.Button, AccessibleRole.PushButton },
+            { ControlType.CheckBox, AccessibleRole.CheckButton }, { ControlType.RadioButton, AccessibleRole.RadioButton },
+            { ControlType.ComboBox, AccessibleRole.ComboBox }, { ControlType.List, AccessibleRole.List }, { ControlType.Tree, AccessibleRole.Outline },
+            { ControlType.DataGrid, AccessibleRole.Table }, { ControlType.Tab, AccessibleRole.PageTabList }, { ControlType.TabItem, AccessibleRole.PageTab },
+            { ControlType.Hyperlink, AccessibleRole.Link }, { ControlType.ProgressBar, AccessibleRole.ProgressBar }, { ControlType.Slider, AccessibleRole.Slider },
+            { ControlType.Spinner, AccessibleRole.SpinButton }, { ControlType.Image, AccessibleRole.Graphic }, { ControlType.ScrollBar, AccessibleRole.ScrollBar },
+            { ControlType.MenuBar, AccessibleRole.MenuBar }, { ControlType.StatusBar, AccessibleRole.StatusBar }, { ControlType.ToolBar, AccessibleRole.ToolBar },
+            { ControlType.Group, AccessibleRole.Grouping }, { ControlType.Document, AccessibleRole.Document }
+        };
 
         /// <summary>The control's accessibility object, read when Current is taken.</summary>
         public struct LegacyIAccessiblePatternInformation
         {
-            // Without an accessible name of its own, a control is named as its element is.
-            internal LegacyIAccessiblePatternInformation(AccessibleObject a, string name)
+            // Without an accessible name of its own, a control is named as its element is. A text
+            // or combo box holds its text as its value.
+            internal LegacyIAccessiblePatternInformation(AccessibleObject a, string name, Control c, ControlType type)
             {
                 Name = a.Name ?? name;
-                Value = a.Value ?? "";
-                Role = (uint)a.Role;
+                Value = c is TextBoxBase || c is ComboBox ? c.Text : a.Value ?? "";
+                Role = (uint)(a.Role == AccessibleRole.Default && Roles.ContainsKey(type) ? Roles[type] : a.Role);
                 State = (uint)a.State;
                 KeyboardShortcut = a.KeyboardShortcut ?? "";
                 Help = a.Help ?? "";
