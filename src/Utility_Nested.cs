@@ -128,7 +128,7 @@ namespace TesterAt
         {
             try
             {
-               return Script.engine.ExecuteCommand(str);
+               return Nested_Script.engine_Nested.ExecuteCommand(str);
             }
             catch (Exception exp)
             {

@@ -16,17 +16,19 @@ namespace TesterAt.Tests
         {
             TestFolder main = new TestFolder();
             TestFolder inner = new TestFolder();
-            string child = inner.Write("child.vbs", "Logger.Pass \"inner\", \"ok\"\nLogger.Fail \"inner\", \"bad\"\nutil.PrintOut \"from child\"\n");
+            string child = inner.Write("child.vbs", "Logger.Pass \"inner\", \"ok\"\nLogger.Fail \"inner\", \"bad\"\nutil.PrintOut \"from child\"\n" +
+                "k = 7\nutil.PrintOut util.Eval(\"k\")\nutil.KillProcessByID -5\n");
 
             string result = main.Run("parent.vbs",
-                "Dim r\nr = Test.Run(\"" + child + "\")\nutil.PrintOut r\nLogger.Complete \"nested\", r\n");
+                "k = 3\nr = Test.Run(\"" + child + "\")\nutil.PrintOut r\nLogger.Complete \"nested\", r\n");
 
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:1", result);
-            Assert.Equal("from child\r\nPass:1 ; Fail:1 ; Complete:0", ExtremeTest.PrintValue);
+            Assert.Equal("from child\r\n7\r\nPass:1 ; Fail:2 ; Complete:0", ExtremeTest.PrintValue);
             string report = inner.Report("child.vbs");
             Assert.Equal(1, TestFolder.Rows(report, "Pass"));
             Assert.Equal(1, TestFolder.Rows(report, "Fail"));
-            Assert.Contains("<td>Pass:1 ; Fail:1 ; Complete:0</td>", main.Report("parent"));
+            Assert.Contains("<td>    at global code [Script Document]:   <Line> 2:0 -> r = Test.Run(", report);
+            Assert.Contains("<td>Pass:1 ; Fail:2 ; Complete:0</td>", main.Report("parent"));
         }
 
         [Fact]

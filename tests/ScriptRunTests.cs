@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -79,6 +80,27 @@ namespace TesterAt.Tests
             Assert.Equal("Pass:1 ; Fail:0 ; Complete:1", f.Run("first.vbs", File.ReadAllText(Path.Combine(f.Dir, "first.vbs"))));
             f.Report("first", out folder);
             Assert.Equal("Rep2", Path.GetFileName(folder));
+        }
+
+        [Fact]
+        public void RunWithoutConfigStopsAndWritesNoReport()
+        {
+            TestFolder f = new TestFolder();
+            File.Delete(Path.Combine(f.Dir, "Config.xml"));
+            string name = "nocfg" + Guid.NewGuid().ToString("N") + ".vbs";
+            string script = f.Write(name, "Logger.Pass \"one\", \"1\"\n");
+            string result = null;
+            Thread run = new Thread(() => result = new Script().Run(script));
+            run.Start();
+            // Each message is closed as a user would close it.
+            for (int i = 0; i < 100 && !run.Join(100); i++)
+                foreach (Form box in Application.OpenForms.Cast<Form>().ToList()) box.BeginInvoke(new Action(box.Close));
+
+            Assert.False(run.IsAlive);
+            Assert.Equal("", result);
+            Assert.Empty(Directory.GetFiles(f.Dir, "*.hta", SearchOption.AllDirectories));
+            Assert.Empty(Directory.GetFiles(Environment.CurrentDirectory, "*" + name + "*"));
+            Assert.Empty(Directory.GetFiles("/", "*" + name + "*"));
         }
 
         [Fact]
@@ -160,7 +182,7 @@ namespace TesterAt.Tests
             TestFolder f = new TestFolder();
             string result = f.Run("quit.vbs", "Logger.Pass \"one\", \"1\"\nutil.PrintOut util.StackTrace()\nutil.QuitTest\nLogger.Pass \"two\", \"2\"\n");
 
-            Assert.Equal("    at global code [Script Document:4:0] -> util.PrintOut util.StackTrace()", ExtremeTest.PrintValue);
+            Assert.Equal("    at global code [Script Document]:4:0 -> util.PrintOut util.StackTrace()", ExtremeTest.PrintValue);
             Assert.Equal("Pass:1 ; Fail:0 ; Complete:1", result);
             Assert.Contains("<td>Test Stoped</td>", f.Report("quit"));
             Assert.True(ExtremeTest.isEnd);

@@ -96,11 +96,13 @@ namespace TesterAt.Tests
             string shot = Path.Combine(f.Dir, "page.png");
             string printed = Web(
                 "wd.TakeScreenshot \"" + shot + "\"\nutil.PrintOut wd.ExecuteScript(\"return 6 * 7\")\n" +
+                "util.PrintOut \"[\" & wd.ExecuteScript(\"document.title = 'X'\") & \"]\"\n" +
                 "util.PrintOut wd.ExecuteScript(\"id::user\", \"return arguments[0].id\")\nwd.Highlight \"id::go\"\n" +
                 "wd.InitializeAction\nwd.DoubleClick_Action \"id::keys\"\nwd.SendKeys_Action \"id::keys\", \"q\"\nwd.BuildAndPerform_Action\n" +
                 "util.PrintOut wd.GetText(\"id::keys\")\n", f);
 
-            Assert.Equal("42\r\nuser\r\nkeys:dbl;q;", printed);
+            Assert.Equal("42\r\n[]\r\nuser\r\nkeys:dbl;q;", printed);
+            Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
             Assert.True(new FileInfo(shot).Length > 0);
         }
 

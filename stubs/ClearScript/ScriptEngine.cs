@@ -78,7 +78,7 @@ namespace Microsoft.ClearScript
         {
             Stmt s = current;
             if (s == null) return "";
-            return "    at global code [" + documentName + ":" + s.Line + ":" + s.Col + "] -> " + s.Text;
+            return "    at global code [" + documentName + "]:" + s.Line + ":" + s.Col + " -> " + s.Text;
         }
 
         public void Dispose()
