@@ -10,4 +10,5 @@ End If
 nested = Test.Run("./examples/child.vbs")
 util.PrintOut "child: " & nested
 util.PrintOut "Run button: " & orep.GetObjects("RunButton")
+util.PrintOut "found: " & uia.GetProperty("RunButton", "name")
 Logger.Complete "Done", "Finished " & util.Environment("name")

@@ -124,8 +124,15 @@ namespace WebDriverStandIn
                 byte[] content = Encoding.UTF8.GetBytes(answer.Item2);
                 byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + answer.Item1 + " " + (answer.Item1 == 200 ? "OK" : "Error") +
                     "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");
-                stream.Write(head, 0, head.Length);
-                stream.Write(content, 0, content.Length);
+                try
+                {
+                    stream.Write(head, 0, head.Length);
+                    stream.Write(content, 0, content.Length);
+                }
+                catch (Exception)
+                {
+                    // The client has gone; only its own request is lost.
+                }
             }
         }
 
