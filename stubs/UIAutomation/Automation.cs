@@ -183,7 +183,7 @@ namespace System.Windows.Automation
         {
             // A control never shown (a tab page not in front) has no handle; its parent's thread runs it.
             while (c != null && !c.IsHandleCreated) c = c.Parent;
-            if (c != null && c.IsHandleCreated && c.InvokeRequired) return (T)c.Invoke(f);
+            if (c != null && c.InvokeRequired) return (T)c.Invoke(f);
             return f();
         }
 

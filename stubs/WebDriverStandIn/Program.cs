@@ -204,11 +204,7 @@ namespace WebDriverStandIn
                 {
                     string dir = Path.Combine(Path.GetTempPath(), "standin-profile-" + value["sessionId"]);
                     using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(Convert.FromBase64String((string)zip))))
-                        foreach (var entry in archive.Entries.Where(e => e.Name != ""))
-                        {
-                            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, entry.FullName)));
-                            using (Stream from = entry.Open(), to = File.Create(Path.Combine(dir, entry.FullName))) from.CopyTo(to);
-                        }
+                        System.IO.Compression.ZipFileExtensions.ExtractToDirectory(archive, dir);
                     ((Dictionary<string, object>)value["capabilities"])["moz:profile"] = dir;
                     r = Ok(value);
                 }
