@@ -3461,10 +3461,9 @@ namespace TesterAt
                     if (strObj2.ToUpper().Contains("INDEX::"))
                     {
                         string[] arIndx1 = strObj2.ToUpper().Split(new string[] { "INDEX::" }, StringSplitOptions.None);
-                        // Only the single character after "INDEX::" is read, so an index of 10 or
-                        // more is read as 1. A step with no index asks for the first match, which
-                        // is 0.
-                        reqIndex = Int32.Parse(arIndx1[1].Substring(0, 1));
+                        // The whole number after "INDEX::" is read, up to the next separator. A
+                        // step with no index asks for the first match, which is 0.
+                        reqIndex = Int32.Parse(arIndx1[1].Split(new string[] { "^^??JAS" }, StringSplitOptions.None)[0]);
                     }
                     else
                     {

@@ -197,9 +197,9 @@ namespace TesterAt.Tests
                     "util.PrintOut img.GetImageLocation(\"" + part + "\")\n" +
                     "util.PrintOut img.GetImageLocation(\"" + screen + "\", \"" + part + "\")\n" +
                     "util.PrintOut img.searchBitmap99(\"" + part + "\", 0, 0)\n" +
-                    "img.ClickImage \"" + part + "\", 5, 5\n" +
+                    "img.HighlightImage \"" + part + "\"\nimg.ClickImage \"" + part + "\", 5, 5\n" +
                     "util.PrintOut uia.GetProperty(\"" + Win + "Text,automationid::lblResult\", \"name\")\n" +
-                    "img.RightClickImage \"" + part + "\"\nimg.DoubleClickImage \"" + part + "\", 5, 5\nimg.HighlightImage \"" + part + "\"\n");
+                    "img.RightClickImage \"" + part + "\"\nimg.DoubleClickImage \"" + part + "\", 5, 5\n");
 
                 string where = "Left: " + (mark.X - 2) + ", Top: " + (mark.Y - 2) + ", Right: " + (mark.X + 13) + ", Bottom: " + (mark.Y + 15);
                 string at = "{X=" + (mark.X - 2) + ",Y=" + (mark.Y - 2) + ",Width=15,Height=17}";
@@ -231,8 +231,10 @@ namespace TesterAt.Tests
                         "util.PrintOut uia.GetProperty(\"" + Ide + "OBJECT,name::Run,index::1\", \"controltype\")\n" +
                         "uia.Select \"" + Ide + "TabItem,name::second.vbs\"\n" +
                         "util.PrintOut uia.GetLegacyProperty(\"" + Ide + "Edit,automationid::editor\", \"VALUE\")\n" +
-                        "util.PrintOut uia.GetLegacyProperty(\"" + Ide + "Edit,automationid::editor\", \"ROLE\")\n");
-                    Assert.Equal("Stop\r\nControlType.Button\r\nutil.PrintOut \"two\"\n\r\n42", ExtremeTest.PrintValue);
+                        "util.PrintOut uia.GetLegacyProperty(\"" + Ide + "Edit,automationid::editor\", \"ROLE\")\n" +
+                        "uia.Highlight \"" + Ide + "ToolBar>==>Button,name::New\"\nuia.Click \"" + Ide + "ToolBar>==>Button,name::New\", 8, 8\nutil.Wait 1\n" +
+                        "util.PrintOut uia.GetChildCount(\"" + Ide + "Tab\")\n");
+                    Assert.Equal("Stop\r\nControlType.Button\r\nutil.PrintOut \"two\"\n\r\n42\r\n3", ExtremeTest.PrintValue);
                 }
                 finally
                 {
