@@ -128,7 +128,6 @@ namespace TesterAt.Tests
                     "util.PrintOut uia.GetProperty(\"" + Win + "ComboBox,automationid::cmbColor\", \"name\")\n" +
                     "uia.SelectTreeNode \"" + Win + "Tree,automationid::tree\", \"Root;Child\"\n" +
                     "uia.ExpandTreeNode \"" + Win + "Tree,automationid::tree\", 0\n" +
-
                     "uia.CollapseTreeNode \"" + Win + "Tree,automationid::tree\", \"Other\"\n" +
                     "uia.SetCellData \"" + Win + "DataGrid,automationid::grid\", 1, 1, \"43\"\n" +
                     "util.PrintOut uia.GetCellData(\"" + Win + "DataGrid,automationid::grid\", 1, 0) & \" \" & uia.GetCellData(\"" + Win + "DataGrid,automationid::grid\", 1, 1)\n");

@@ -107,9 +107,8 @@ namespace TesterAt.Tests
         [Fact]
         public void KeyboardLockAndKeyEvents()
         {
-            string state = null;
             Mobile("app.HideKeyboard\napp.LockDevice 0\napp.KeyEvent 66\napp.KeyEvent 4\n");
-            state = standIn.State();
+            string state = standIn.State();
 
             Assert.Contains("\"keyboardShown\":false,\"locked\":true,\"keys\":[66,4]", state);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
