@@ -273,7 +273,7 @@ namespace TesterAt
                         appOptions.AddAdditionalCapability(CapabilityType.PlatformName, sValue);
                         break;
                     case  "PLATFORMVERSION":
-                        appOptions.AddAdditionalCapability(CapabilityType.Version, sValue);
+                        appOptions.AddAdditionalCapability("platformVersion", sValue);
                         break;
                     case "PLATFORM":
                         appOptions.AddAdditionalCapability(CapabilityType.Platform, sValue);
@@ -413,6 +413,14 @@ namespace TesterAt
         /// <param name="sObjstring"></param>
         public void ParseObjectString(string sObjstring)
         {
+            ParseObjectString(sObjstring, false);
+        }
+
+        /// <summary>
+        /// With bSuppress, a lookup that fails leaves weAnd null without a prompt, as Exist polls.
+        /// </summary>
+        private void ParseObjectString(string sObjstring, bool bSuppress)
+        {
             // The element and index are cleared first. If no lookup succeeds, callers then see
             // null rather than the element from an earlier call.
             weAnd = null;
@@ -472,11 +480,11 @@ namespace TesterAt
                     }
                     else if (inc == 0)
                     {
-                        setIdentifier(paramName, paramValue, false);
+                        setIdentifier(paramName, paramValue, bSuppress);
                     }
                     else
                     {
-                        setIdentifierNext(paramName, paramValue, false);
+                        setIdentifierNext(paramName, paramValue, bSuppress);
                     }
 
                 }
@@ -486,7 +494,7 @@ namespace TesterAt
         public void ParseObjectStringSup(string sObjstring)
         {
             // This variant takes a single "By::value" pair with no chaining or index, and
-            // suppresses lookup errors, which suits polling in Exist.
+            // suppresses lookup errors.
             indAnd = 0;
             if (sObjstring.Contains("::") == false)
             {
@@ -696,6 +704,7 @@ namespace TesterAt
                         wlInterAnd1 = weAnd.FindElements(By.ClassName(sVal));
                         break;
                     case "CSSSELECTOR":
+                    case "CSS":
                         wlInterAnd1 = weAnd.FindElements(By.CssSelector(sVal));
                         break;
                     case "LINKTEXT":
@@ -745,6 +754,7 @@ namespace TesterAt
                         wlInterAnd2 = weAnd2.FindElements(By.ClassName(sVal));
                         break;
                     case "CSSSELECTOR":
+                    case "CSS":
                         wlInterAnd2 = weAnd2.FindElements(By.CssSelector(sVal));
                         break;
                     case "LINKTEXT":
@@ -761,6 +771,7 @@ namespace TesterAt
             }
             catch (Exception e)
             {
+                weAnd2 = null;
                 if (bSuppress == true)
                 {
                     return;
@@ -791,6 +802,7 @@ namespace TesterAt
                         wlInterAnd2 = Andriver.FindElements(By.ClassName(sVal));
                         break;
                     case "CSSSELECTOR":
+                    case "CSS":
                         wlInterAnd2 = Andriver.FindElements(By.CssSelector(sVal));
                         break;
                     case "LINKTEXT":
@@ -838,6 +850,7 @@ namespace TesterAt
                         wlAnd = Andriver.FindElements(By.ClassName(sVal));
                         break;
                     case "CSSSELECTOR":
+                    case "CSS":
                         wlAnd = Andriver.FindElements(By.CssSelector(sVal));
                         break;
                     case "LINKTEXT":
@@ -883,6 +896,7 @@ namespace TesterAt
                         wlAnd2 = Andriver.FindElements(By.ClassName(sVal));
                         break;
                     case "CSSSELECTOR":
+                    case "CSS":
                         wlAnd2 = Andriver.FindElements(By.CssSelector(sVal));
                         break;
                     case "LINKTEXT":
@@ -928,7 +942,7 @@ namespace TesterAt
 
                 try
                 {
-                    ParseObjectStringSup(sObjstring);
+                    ParseObjectString(sObjstring, true);
                 }
                 catch
                 {
@@ -971,7 +985,7 @@ namespace TesterAt
                 if (x > Timer * 1000) break;
                 try
                 {
-                    ParseObjectStringSup(sObjstring);
+                    ParseObjectString(sObjstring, true);
                 }
                 catch
                 {
@@ -4445,8 +4459,11 @@ namespace TesterAt
         {
             try
             {
-                // The Location is read from the driver and then one field of it is assigned.
-                Andriver.Location.Altitude = iAlt;
+                // The Location is read from the driver, one field of it is assigned, and it is sent
+                // back.
+                Location loc = Andriver.Location;
+                loc.Altitude = iAlt;
+                Andriver.Location = loc;
             }
             catch (Exception e)
             {
@@ -4487,7 +4504,9 @@ namespace TesterAt
         {
             try
             {
-                Andriver.Location.Latitude = iAlt;
+                Location loc = Andriver.Location;
+                loc.Latitude = iAlt;
+                Andriver.Location = loc;
             }
             catch (Exception e)
             {
@@ -4528,7 +4547,9 @@ namespace TesterAt
         {
             try
             {
-                Andriver.Location.Longitude = iAlt;
+                Location loc = Andriver.Location;
+                loc.Longitude = iAlt;
+                Andriver.Location = loc;
             }
             catch (Exception e)
             {

@@ -53,7 +53,7 @@ namespace TesterAt.Tests
         {
             result = (f ?? new TestFolder()).Run("app.vbs",
                 "app.InitializeOptions\napp.SetCapability \"platformName\", \"Android\"\napp.SetCapability \"deviceName\", \"emulator\"\n" +
-                "app.SetCapability \"appPackage\", \"com.shop\"\napp.SetJavaScriptCapability True\n" +
+                "app.SetCapability \"appPackage\", \"com.shop\"\napp.SetCapability \"platformVersion\", \"13\"\napp.SetJavaScriptCapability True\n" +
                 "app." + driver + " \"" + standIn.Url + "\"\napp.NavigateToUrl \"" + WebTests.Page + "\"\n" + body + "app.Quit\n");
             return ExtremeTest.PrintValue;
         }
@@ -69,9 +69,10 @@ namespace TesterAt.Tests
                 "app.UseSeleniumDriver\nutil.PrintOut wd.ExecuteScript(\"return document.getElementById('role').value\")\n" +
                 "app.ParkDriver1\napp.GetAndroidDriver \"" + standIn.Url + "\"\napp.NavigateToUrl \"file://" + WebTests.Pages + "/frame.html\"\napp.ParkDriver2\n" +
                 "app.UnParkDriver1\nutil.PrintOut app.GetPageTitle()\napp.UnParkDriver2\nutil.PrintOut app.GetPageTitle()\napp.Quit\napp.UnParkDriver1\n" +
-                "app.GetScreenshot \"" + shot + "\"\nutil.PrintOut app.GetPageURL()\n", f);
+                "app.GetScreenshot \"" + shot + "\"\nutil.PrintOut app.GetPageURL()\n" +
+                "util.PrintOut app.Exist(\"id::login>==>tagname::input,Index::1\") & app.Exist(\"id::agree,Index::0\", 1) & app.GetText(\"id::login>==>css::button\")\n", f);
 
-            Assert.Equal("Login\r\nWelcome Ann\r\no\r\nLogin\r\nFrame\r\n" + WebTests.Page, printed);
+            Assert.Equal("Login\r\nWelcome Ann\r\no\r\nLogin\r\nFrame\r\n" + WebTests.Page + "\r\nTrueTrueLog in", printed);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
             Assert.True(new FileInfo(shot).Length > 0);
         }
@@ -87,7 +88,7 @@ namespace TesterAt.Tests
 
             Assert.Equal("TrueTrue\r\nFalse\r\napp_name=com.shop; language=en", printed);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
-            Assert.Contains("\"apps\":[\"com.shop\",\"notes\"],\"running\":\"com.shop\"", standIn.State());
+            Assert.Contains("\"platformVersion\":\"13\",\"apps\":[\"com.shop\",\"notes\"],\"running\":\"com.shop\"", standIn.State());
             Assert.Contains("\"backgrounded\":1", standIn.State());
         }
 

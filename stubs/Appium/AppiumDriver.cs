@@ -147,24 +147,15 @@ namespace OpenQA.Selenium.Appium
             set { Device("POST", "orientation", new Dictionary<string, object> { { "orientation", value == ScreenOrientation.Landscape ? "LANDSCAPE" : "PORTRAIT" } }); }
         }
 
-        /// <summary>The device location; setting one of its values sends the location back.</summary>
+        /// <summary>The device location: a copy is read, and a location is set as a whole.</summary>
         public Location Location
         {
             get
             {
                 var v = (Dictionary<string, object>)Device("GET", "location");
-                return new Location(SetLocation)
-                {
-                    latitude = Convert.ToDouble(v["latitude"]),
-                    longitude = Convert.ToDouble(v["longitude"]),
-                    altitude = Convert.ToDouble(v["altitude"])
-                };
+                return new Location { Latitude = Convert.ToDouble(v["latitude"]), Longitude = Convert.ToDouble(v["longitude"]), Altitude = Convert.ToDouble(v["altitude"]) };
             }
-        }
-
-        internal void SetLocation(Location l)
-        {
-            Device("POST", "location", new Dictionary<string, object> { { "location", new Dictionary<string, object> { { "latitude", l.Latitude }, { "longitude", l.Longitude }, { "altitude", l.Altitude } } } });
+            set { Device("POST", "location", new Dictionary<string, object> { { "location", new Dictionary<string, object> { { "latitude", value.Latitude }, { "longitude", value.Longitude }, { "altitude", value.Altitude } } } }); }
         }
 
         public void PerformMultiAction(MultiAction multiAction)
@@ -180,17 +171,9 @@ namespace OpenQA.Selenium.Appium
 
     public class Location
     {
-        readonly Action<Location> send;
-        internal double latitude, longitude, altitude;
-
-        internal Location(Action<Location> send)
-        {
-            this.send = send;
-        }
-
-        public double Latitude { get { return latitude; } set { latitude = value; send(this); } }
-        public double Longitude { get { return longitude; } set { longitude = value; send(this); } }
-        public double Altitude { get { return altitude; } set { altitude = value; send(this); } }
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public double Altitude { get; set; }
     }
 
     public class MobileBy : By

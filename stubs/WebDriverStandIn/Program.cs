@@ -232,7 +232,7 @@ namespace WebDriverStandIn
         {
             readonly string session;
             readonly HashSet<string> apps = new HashSet<string>();
-            readonly string app;
+            readonly string app, platformVersion;
             string running;
             string orientation = "PORTRAIT";
             double latitude, longitude, altitude;
@@ -250,6 +250,7 @@ namespace WebDriverStandIn
             {
                 this.session = session;
                 object a;
+                if (caps.TryGetValue("platformVersion", out a)) platformVersion = a.ToString();
                 if (caps.TryGetValue("appPackage", out a) || caps.TryGetValue("bundleId", out a) || caps.TryGetValue("app", out a))
                 {
                     app = AppId(a.ToString());
@@ -277,7 +278,7 @@ namespace WebDriverStandIn
             {
                 return new Dictionary<string, object>
                 {
-                    { "apps", apps.OrderBy(x => x).ToList() }, { "running", running }, { "orientation", orientation },
+                    { "platformVersion", platformVersion }, { "apps", apps.OrderBy(x => x).ToList() }, { "running", running }, { "orientation", orientation },
                     { "context", currentContext }, { "ime", imeActive ? activeEngine : null }, { "keyboardShown", keyboardShown },
                     { "locked", Locked }, { "keys", keys }, { "backgrounded", backgrounded }
                 };
