@@ -9,15 +9,29 @@ namespace TesterAt
     class Img_Process
     {
         Native oNat = new Native();
+        Report rp = new Report();
+
+        /// <summary>
+        /// A search that found nothing (every field -1) gives an error row for the action, which
+        /// then clicks or highlights nothing.
+        /// </summary>
+        private bool NotFound(System.Drawing.Rectangle rect, string sAction)
+        {
+            if (rect.X != -1) return false;
+            rp.ActionError(sAction, rp.StackTrace());
+            return true;
+        }
+
         /// <summary>
         /// Clicks the top-left corner of the first match, not its centre. When nothing matches,
-        /// every field of the rectangle is -1.
+        /// the action gives an error row.
         /// </summary>
         public void ClickImage(string imgpath)
         {
              
             System.Drawing.Rectangle rect;
            rect = searchBitmap(imgpath);
+           if (NotFound(rect, "ClickImage")) return;
             oNat.MouseClick(rect.X, rect.Y); 
 
         }
@@ -30,6 +44,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "ClickImage")) return;
             oNat.MouseClick(rect.X+x, rect.Y+y);
         }
         /// <summary>
@@ -40,6 +55,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "DoubleClickImage")) return;
             oNat.MouseClick(rect.X, rect.Y); 
             oNat.MouseClick(rect.X, rect.Y);
           
@@ -49,6 +65,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "DoubleClickImage")) return;
             oNat.MouseClick(rect.X + x, rect.Y + y);
             oNat.MouseClick(rect.X + x, rect.Y + y);
           
@@ -58,6 +75,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "RightClickImage")) return;
             oNat.MouseClickRight(rect.X, rect.Y);
 
         }
@@ -66,6 +84,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "RightClickImage")) return;
             oNat.MouseClickRight(rect.X + x, rect.Y + y);
 
         }
@@ -78,6 +97,7 @@ namespace TesterAt
 
             System.Drawing.Rectangle rect;
             rect = searchBitmap(imgpath);
+            if (NotFound(rect, "HighlightImage")) return;
             oNat.Highlight(rect.Left,rect.Top,rect.Right,rect.Bottom);
 
         }
@@ -144,9 +164,9 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
             int templateStride = templateData.Stride;
             int screenStride = screenData.Stride;
 
-            int screenWidth = screen.Width;
-            // Limits the start rows so the template's rows below the candidate stay inside the
-            // captured screen.
+            // Limits the start columns and rows so the template's pixels right of and below the
+            // candidate stay inside the captured screen.
+            int screenWidth = screen.Width - template.Width + 1;
             int screenHeight = screen.Height - template.Height + 1;
             int templateWidth = template.Width * 3;
             int templateHeight = template.Height;
@@ -163,7 +183,7 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                 byte* pScreen = (byte*)(void*)screenData.Scan0;
 
                 int templateOffset = templateStride - template.Width * 3;
-                int screenOffset = screenStride - screen.Width * 3;
+                int screenOffset = screenStride - screenWidth * 3;
 
                 bool matchFound = true;
 
@@ -241,15 +261,19 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                         }
                     }
 
-                    // Skips the padding at the end of each locked row. The stride can be wider
-                    // than the pixel bytes.
+                    // Skips the rest of each locked row: the columns where the template would not
+                    // fit, and the padding, as the stride can be wider than the pixel bytes.
                     pScreen += screenOffset;
                 }
             }
 
-            // Unlocks both bitmaps so their pixel memory is released back to GDI+.
+            // Unlocks both bitmaps and releases them, so their memory goes back to GDI+ and the
+            // template file is no longer held.
             screen.UnlockBits(screenData);
             template.UnlockBits(templateData);
+            gr.Dispose();
+            screen.Dispose();
+            template.Dispose();
 
             return bmpResult;
         }
@@ -382,6 +406,9 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             bmpResult.Width = bmp2.Width;
                             bmpResult.Height = bmp2.Height;
 
+                            gr.Dispose();
+                            bmp.Dispose();
+                            bmp2.Dispose();
                             return bmpResult;
                       
                       
@@ -397,6 +424,9 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
             bmpResult.Y = -1;
             bmpResult.Width = -1;
             bmpResult.Height = -1;
+            gr.Dispose();
+            bmp.Dispose();
+            bmp2.Dispose();
             return bmpResult;
         }
 
@@ -512,6 +542,9 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             bmpResult.Width = bmp2.Width;
                             bmpResult.Height = bmp2.Height;
 
+                        gr.Dispose();
+                        bmp.Dispose();
+                        bmp2.Dispose();
                         return bmpResult;
                        
 
@@ -527,6 +560,9 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
             bmpResult.Y = -1;
             bmpResult.Width = -1;
             bmpResult.Height = -1;
+            gr.Dispose();
+            bmp.Dispose();
+            bmp2.Dispose();
             return bmpResult;
         }
 

@@ -114,17 +114,15 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            // The result of the retry is discarded. After Retry this call still
-                            // returns "", even when the second attempt succeeds.
-                            GetProperty(strObject, sVal);
-                            break;
+                            // The retry's result is returned.
+                            return GetProperty(strObject, sVal);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
                     }
 
-                    // Every error path returns "". Callers cannot tell a failure apart from an
-                    // empty property value.
+                    // Every other error path returns "". Callers cannot tell a failure apart from
+                    // an empty property value.
                     return "";
                 }
                 else
@@ -167,8 +165,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetProperty(strObject, iNode, sVal);
-                            break;
+                            return GetProperty(strObject, iNode, sVal);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -238,8 +235,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetLegacyProperty(strObject, sVal);
-                            break;
+                            return GetLegacyProperty(strObject, sVal);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -308,8 +304,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetLegacyProperty(strObject, iNode, sVal);
-                            break;
+                            return GetLegacyProperty(strObject, iNode, sVal);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -353,10 +348,8 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            // The value returned by the retry is dropped, so the caller still
-                            // receives -1.
-                            GetChildCount(strObject);
-                            break;
+                            // The retry's result is returned.
+                            return GetChildCount(strObject);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -403,8 +396,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetChildCount(strObject, iNode);
-                            break;
+                            return GetChildCount(strObject, iNode);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -449,8 +441,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetSubtreeCount(strObject);
-                            break;
+                            return GetSubtreeCount(strObject);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -497,8 +488,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetSubtreeCount(strObject, iNode);
-                            break;
+                            return GetSubtreeCount(strObject, iNode);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -691,8 +681,8 @@ namespace TesterAt
             try
             {
                 AutomationElement ae = getElement(strObject);
-                // SetValuebyPattern swallows its own exceptions. The dialog below therefore covers
-                // lookup failures, not a rejected value.
+                // SetValuebyPattern passes its own failures on, so the dialog below covers a
+                // rejected value as well as a lookup failure.
                 SetValuebyPattern(ae, sVal);//Set the Value in the Object
             }
             catch (Exception ex)
@@ -770,8 +760,8 @@ namespace TesterAt
 
         /// <summary>
         /// Writes sVal through ValuePattern when the control is enabled, focusable and not
-        /// read-only. A control without ValuePattern, and every rule failure, are ignored without
-        /// any report, so callers always see success.
+        /// read-only. A control without ValuePattern, and every rule failure, throw to the caller,
+        /// whose error handler reports them.
         /// </summary>
         public void SetValuebyPattern(AutomationElement ae, string sVal)
         {
@@ -792,6 +782,7 @@ namespace TesterAt
                 object patternObj = null;
                 if (ae.TryGetCurrentPattern(ValuePattern.Pattern, out patternObj) == false)
                 {
+                    throw new InvalidOperationException("The control does not support ValuePattern.");
                 }
                 else
                 {
@@ -807,6 +798,7 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -823,12 +815,13 @@ namespace TesterAt
                 SelectionItemPattern selectPattern = (SelectionItemPattern)getElement(strObject).GetCurrentPattern(SelectionItemPattern.Pattern);
                 try
                 {
-                    // A failure inside Select is ignored. Only a lookup failure or a missing
-                    // pattern reaches the error dialog.
+                    // A failure inside Select reaches the error dialog, as a lookup failure or a
+                    // missing pattern does.
                     selectPattern.Select();
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (Exception ex)
@@ -861,8 +854,8 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// Selects the focusable descendant at iNode. Unlike the single-element form, a Select
-        /// failure here reaches the dialog.
+        /// Selects the focusable descendant at iNode. As in the single-element form, a Select
+        /// failure reaches the dialog.
         /// </summary>
         public void Select(string strObject, int iNode)
         {
@@ -1092,10 +1085,9 @@ namespace TesterAt
             {
                 AutomationElement ae = getElement(strObject);
                 System.Windows.Point targetPoint;
-                // The result of TryGetClickablePoint is not checked. With no clickable point,
-                // targetPoint stays at its default of (0,0) and the click lands at the top-left
-                // corner of the screen.
-                ae.TryGetClickablePoint(out targetPoint);
+                // An element with no clickable point fails into the error path instead of being
+                // clicked at the top-left corner of the screen.
+                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1140,7 +1132,7 @@ namespace TesterAt
                 //Get All the Children
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1356,7 +1348,7 @@ namespace TesterAt
             {
                 AutomationElement ae = getElement(strObject);
                 System.Windows.Point targetPoint;
-                ae.TryGetClickablePoint(out targetPoint);
+                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1401,7 +1393,7 @@ namespace TesterAt
                 //Get All the Children
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1445,7 +1437,7 @@ namespace TesterAt
                 AutomationElement ae = getElement(strObject);
                 ae.SetFocus();
                 System.Windows.Point targetPoint;
-                ae.TryGetClickablePoint(out targetPoint);
+                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1488,7 +1480,7 @@ namespace TesterAt
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 col[iNode].SetFocus();
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1536,7 +1528,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X + x, (int)targetPoint.Y + y);
             }
@@ -1626,7 +1618,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClickRight((int)targetPoint.X + x, (int)targetPoint.Y + y);
             }
@@ -1670,7 +1662,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                col[iNode].TryGetClickablePoint(out targetPoint);
+                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1752,7 +1744,7 @@ namespace TesterAt
                 AutomationElement ae = getElement(strObject);
                 ae.SetFocus();
                 System.Windows.Point targetPoint;
-                ae.TryGetClickablePoint(out targetPoint);
+                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1810,7 +1802,7 @@ namespace TesterAt
                 subItem.SetFocus();
 
                 System.Windows.Point targetPoint;
-                subItem.TryGetClickablePoint(out targetPoint);
+                if (subItem.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1868,7 +1860,7 @@ namespace TesterAt
                 subItem.SetFocus();
 
                 System.Windows.Point targetPoint;
-                subItem.TryGetClickablePoint(out targetPoint);
+                if (subItem.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1918,7 +1910,7 @@ namespace TesterAt
                 //Now Access the DropDown List
                 AutomationElementCollection children = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ListItem));
                 System.Windows.Point targetPoint;
-                children[item].TryGetClickablePoint(out targetPoint);
+                if (children[item].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1974,7 +1966,7 @@ namespace TesterAt
                 //Now Access the DropDown List
                 AutomationElementCollection children = Childae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ListItem));
                 System.Windows.Point targetPoint;
-                children[item].TryGetClickablePoint(out targetPoint);
+                if (children[item].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -2195,7 +2187,7 @@ namespace TesterAt
                         {
                             Cols = obj.FindAll(TreeScope.Children, Condition.TrueCondition);
                             // The write goes through SetValuebyPattern, so a read-only or
-                            // unsupported cell fails without any report.
+                            // unsupported cell reaches the error handler below.
                             SetValuebyPattern(Cols[Col], Value);
                             return;
                         }
@@ -2281,8 +2273,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetCellData(strObject, row, Col);
-                            break;
+                            return GetCellData(strObject, row, Col);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -2409,8 +2400,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             rp.ActionError(strMethod, rp.StackTrace());
-                            GetCellData(strObject, iNode, row, Col);
-                            break;
+                            return GetCellData(strObject, iNode, row, Col);
                         case "Ignore":
                             rp.ActionError(strMethod, rp.StackTrace());
                             break;
@@ -3319,9 +3309,10 @@ namespace TesterAt
                             }
                             else
                             {
-                                // Each new plain property replaces propCon. If no handle condition
-                                // has been seen yet, cond stays null, so only the last plain
-                                // property takes part in the search.
+                                // Each new plain property replaces propCon and is joined to the
+                                // handle condition, to the conditions so far, or to the plain
+                                // property before it, so every property takes part in the search.
+                                PropertyCondition propPrev = propCon;
                                 propCon = new PropertyCondition(getProp(propType.ToUpper()), propValue);
                                 if ((propCon != null) && (propCon1 != null) && (cond == null))
                                 {
@@ -3330,6 +3321,10 @@ namespace TesterAt
                                 else if (cond != null)
                                 {
                                     cond = new AndCondition(propCon, cond);
+                                }
+                                else if (propPrev != null)
+                                {
+                                    cond = new AndCondition(propPrev, propCon);
                                 }
                             }
                         }
@@ -3715,8 +3710,8 @@ namespace TesterAt
         }
 
         /// <summary>
-        /// Invokes the element's default action through InvokePattern. All failures are ignored
-        /// without any log entry.
+        /// Invokes the element's default action through InvokePattern. A failure gives an error
+        /// row.
         /// </summary>
         public void Invoke(string strObject)
         {
@@ -3727,11 +3722,12 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
+                rp.ActionError("Invoke", rp.StackTrace());
             }
         }
 
         /// <summary>
-        /// Invokes the focusable descendant at iNode. Failures are ignored.
+        /// Invokes the focusable descendant at iNode. A failure gives an error row.
         /// </summary>
         public void Invoke(string strObject, int iNode)
         {
@@ -3746,6 +3742,7 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
+                rp.ActionError("Invoke", rp.StackTrace());
             }
         }
 

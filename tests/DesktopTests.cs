@@ -99,6 +99,7 @@ namespace TesterAt.Tests
                     "uia.Invoke \"" + Win + "Button,name::OK\"\n" +
                     "util.PrintOut uia.GetProperty(\"" + Win + "Text,automationid::lblResult\", \"name\")\n" +
                     "util.PrintOut uia.GetLegacyProperty(\"" + Win + "Button,name::OK\", \"name\")\n" +
+                    "util.PrintOut uia.GetProperty(\"" + Win + "OBJECT,automationid::btnOk,frameworkid::WinForm\", \"name\")\n" +
                     "util.PrintOut uia.GetChildCount(\"" + Win + "Tree,automationid::tree\") & \" \" & uia.GetSubtreeCount(\"" + Win + "Tree,automationid::tree\")\n" +
                     "uia.SetRoot \"Window,automationid::aut\"\n" +
                     "util.PrintOut uia.GetProperty(\"CheckBox,automationid::chkAgree\", \"controltype\")\n" +
@@ -107,7 +108,7 @@ namespace TesterAt.Tests
                     "uia.SetFocus \"" + Win + "Edit,automationid::txtName\"\nuia.ClickWithFocus \"" + Win + "Button,name::OK\"\n" +
                     "uia.ClickRightWithFocus \"" + Win + "Button,name::OK\"\nuia.Click \"" + Win + "Button,name::OK\", 3, 3\n");
 
-                Assert.Equal("True\r\nclicked Ann\r\nright\r\nclicked Ann\r\nOK\r\n2 5\r\nControlType.CheckBox", ExtremeTest.PrintValue);
+                Assert.Equal("True\r\nclicked Ann\r\nright\r\nclicked Ann\r\nOK\r\nOK\r\n2 5\r\nControlType.CheckBox", ExtremeTest.PrintValue);
                 Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
                 Assert.True(app.On(() => app.Agree.Checked));
             }
@@ -167,12 +168,23 @@ namespace TesterAt.Tests
             using (AppUnderTest app = new AppUnderTest())
             {
                 TestFolder f = new TestFolder();
+                string noise = Path.Combine(f.Dir, "noise.png");
+                using (Bitmap b = new Bitmap(3, 3))
+                {
+                    for (int i = 0; i < 9; i++) b.SetPixel(i % 3, i / 3, System.Drawing.Color.FromArgb(28 * i, 255 - 29 * i, 91 * i % 256));
+                    b.Save(noise, ImageFormat.Png);
+                }
                 string result = f.Run("missing.vbs",
                     "util.PrintOut uia.Exist(\"" + Win + "Button,name::Nope\")\n" +
-                    "uia.Click \"" + Win + "Button,name::Nope\"\nutil.PrintOut \"after\"\n");
+                    "uia.Click \"" + Win + "Button,name::Nope\"\nutil.PrintOut \"after\"\n" +
+                    "uia.SetValue \"" + Win + "Text,automationid::lblResult\", \"x\"\nuia.Invoke \"" + Win + "Button,name::Nope\"\n" +
+                    "uia.Click \"" + Win + "Tree,automationid::tree>==>TreeItem,name::Leaf\"\nimg.ClickImage \"" + noise + "\"\n");
 
                 Assert.Equal("False\r\nafter", ExtremeTest.PrintValue);
-                Assert.Equal("Pass:0 ; Fail:1 ; Complete:0", result);
+                Assert.Equal("Pass:0 ; Fail:5 ; Complete:0", result);
+                string report = f.Report("missing");
+                Assert.Equal(2, TestFolder.Rows(report, "Click"));
+                foreach (string step in new[] { "SetValue", "Invoke", "ClickImage" }) Assert.Equal(1, TestFolder.Rows(report, step));
             }
         }
 

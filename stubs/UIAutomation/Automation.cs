@@ -359,7 +359,8 @@ namespace System.Windows.Automation
                 if (Item == null) r = Control.Parent == null ? Control.Bounds : Control.Parent.RectangleToScreen(Control.Bounds);
                 else
                 {
-                    if (Item is TreeNode) r = ((TreeNode)Item).Bounds;
+                    // A node hidden under a collapsed parent has no bounds, as on Windows.
+                    if (Item is TreeNode) r = ((TreeNode)Item).IsVisible ? ((TreeNode)Item).Bounds : System.Drawing.Rectangle.Empty;
                     else if (Item is ToolStripItem) r = ((ToolStripItem)Item).Bounds;
                     else if (Item is DataGridViewRow) r = ((DataGridView)Owner).GetRowDisplayRectangle(((DataGridViewRow)Item).Index, false);
                     else if (Item is DataGridViewCell) r = ((DataGridView)Owner).GetCellDisplayRectangle(((DataGridViewCell)Item).ColumnIndex, ((DataGridViewCell)Item).RowIndex, false);
