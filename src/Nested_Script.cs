@@ -118,6 +118,7 @@ namespace TesterAt
 
                 FileStream fs = new FileStream(TesterAt.ExtremeTest.TestData_Nested["PATH"] + "\\" + "Config.xml", FileMode.Open, FileAccess.Read);
                 xmldoc.Load(fs);
+                fs.Close();
                 xmlnode = xmldoc.GetElementsByTagName(st);
 
                 string sScript = "";
@@ -162,7 +163,7 @@ namespace TesterAt
                 // "hh" with "tt" gives a 12-hour clock with AM/PM, so a run at 14:05:09 on
                 // 2024-03-01 is named "<NAME>-2024-03-01_02-05-09-PM.hta"; runs in the same second
                 // overwrite each other.
-                string sName2 = string.Format(TesterAt.ExtremeTest.TestData_Nested["NAME"] + "-" + "{0:yyyy-MM-dd_hh-mm-ss-tt}" + ".hta", DateTime.Now);
+                string sName2 = TesterAt.ExtremeTest.TestData_Nested["NAME"] + "-" + string.Format("{0:yyyy-MM-dd_hh-mm-ss-tt}", DateTime.Now) + ".hta";
                 using (StreamWriter writer = new StreamWriter(TesterAt.ExtremeTest.TestData_Nested["REPORTPATH"] + "\\" + sName2))
                 {
                     writer.WriteLine(newString);
@@ -181,8 +182,11 @@ namespace TesterAt
                 if (b.Message != "Script execution interrupted by host")
                MessageBox.Show(b.Message);
                 // The catch path builds the same report as the success path, so counts and rows
-                // logged before the failure still reach the .hta file.
-                Nested_Script.engine_Nested.Dispose();
+                // logged before the failure still reach the .hta file. A failure before the engine
+                // or the report folder was made leaves no engine to dispose, or no report; without
+                // a report folder the run returns "".
+                if (Nested_Script.engine_Nested != null) Nested_Script.engine_Nested.Dispose();
+                if (!TesterAt.ExtremeTest.TestData_Nested.ContainsKey("REPORTPATH")) return "";
 
                 Report_Nested r2 = new Report_Nested();
                 
@@ -191,7 +195,7 @@ namespace TesterAt
                r2.CreateDetails();
 
                 string newString = Report_Nested.initText + Report_Nested.stabDetails + Report_Nested.sStatus + Report_Nested.sTab2 + Report_Nested.sMidNew + Report_Nested.slast;
-                string sName2 = string.Format(TesterAt.ExtremeTest.TestData_Nested["NAME"] + "-" + "{0:yyyy-MM-dd_hh-mm-ss-tt}" + ".hta", DateTime.Now);
+                string sName2 = TesterAt.ExtremeTest.TestData_Nested["NAME"] + "-" + string.Format("{0:yyyy-MM-dd_hh-mm-ss-tt}", DateTime.Now) + ".hta";
 
                 using (StreamWriter writer = new StreamWriter(TesterAt.ExtremeTest.TestData_Nested["REPORTPATH"] + "\\" + sName2))
                 {
@@ -208,6 +212,8 @@ namespace TesterAt
 
              string[] lines = sCode.Split('\n');
                 string sfinal = "";
+                bool bContinued = false, bSelect = false;
+                string sPad = "";
                 for (int s_Line = 0; s_Line < lineCount; s_Line++)
                 {
                     // Each line is split on '\n' and the trailing '\r' is dropped here, so CRLF
@@ -216,15 +222,31 @@ namespace TesterAt
                     string[] sNumber = lines[s_Line].ToString().Split('\r');
                     string sStep = sNumber[0].ToString();
 
-
+                    // VBScript takes no statement inside a line continued with "_", nor between
+                    // Select Case and its first Case: those lines get no hook, and an empty line
+                    // after the statement keeps every line at its place.
+                    string sHook = "db.DebugIT " + s_Line + ",\"" + sFileLocation + "\"\r\n";
+                    if (bContinued || bSelect)
+                    {
+                        sHook = "";
+                        sPad = sPad + "\r\n";
+                    }
+                    string sWord = sStep.Trim().ToUpper();
+                    bContinued = sWord.EndsWith("_");
+                    bSelect = sWord.StartsWith("SELECT CASE") || (bSelect && !sWord.StartsWith("CASE"));
 
                     if (s_Line == 0)
                     {
-                        sfinal = "db.DebugIT " + s_Line + ",\"" + sFileLocation + "\"\r\n" + sStep + "\r\n";
+                        sfinal = sHook + sStep + "\r\n";
                     }
                     else
                     {
-                        sfinal = sfinal + "db.DebugIT " + s_Line + ",\"" + sFileLocation + "\"\r\n" + sStep + "\r\n";
+                        sfinal = sfinal + sHook + sStep + "\r\n";
+                    }
+                    if (!bContinued)
+                    {
+                        sfinal = sfinal + sPad;
+                        sPad = "";
                     }
 
                 }
@@ -374,6 +396,7 @@ using System.Runtime.InteropServices;
             string sPath = TesterAt.ExtremeTest.TestData["PATH"].ToString();
             FileStream fs = new FileStream(sPath+"\\" + "Config.xml", FileMode.Open, FileAccess.Read);
             xmldoc.Load(fs);
+            fs.Close();
             xmlnode = xmldoc.GetElementsByTagName(st);
 
             for (int i = 0; i < xmlnode.Count; i++)
@@ -392,6 +415,7 @@ using System.Runtime.InteropServices;
                 {
                     FileStream fsS = new FileStream(sFile, FileMode.Open, FileAccess.Read);
                     xmldocO.Load(fsS);
+                    fsS.Close();
                     sX = "";
                         xmlnodeO = xmldocO.GetElementsByTagName(sKey);
                         // A file without sKey is skipped, so the first OR file that has the key

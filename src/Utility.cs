@@ -338,10 +338,9 @@ namespace TesterAt
         public void Wait(Int32 timer)
         {
             try { 
-                // timer is in seconds. An exception such as a negative value retries the same
-                // sleep. A value that always throws recurses until the stack overflows.
+                // timer is in seconds. An exception, such as a negative value, gives an error row.
                 Thread.Sleep(timer * 1000); }
-            catch { Wait(timer); }
+            catch { rp.ActionError("Wait", rp.StackTrace()); }
 
 
 
@@ -381,6 +380,8 @@ namespace TesterAt
 
                 // The image is always written as PNG, whatever extension filepath has.
                 Bitmap.Save(filepath, System.Drawing.Imaging.ImageFormat.Png);
+                gs.Dispose();
+                Bitmap.Dispose();
             }
             catch (Exception ex)
             {

@@ -383,8 +383,7 @@ namespace TesterAt
 
         /// <summary>
         /// timer is in seconds. For example, 5 gives Thread.Sleep(5000). A negative result other
-        /// than -1 throws and calls Wait again with the same value, so it recurses until the stack
-        /// runs out.
+        /// than -1 throws and gives an error row.
         /// </summary>
         public void Wait(int timer)
         {
@@ -394,7 +393,7 @@ namespace TesterAt
             }
             catch
             {
-                Wait(timer);
+                rp.ActionError("Wait", rp.StackTrace());
             }
         }
 
@@ -412,6 +411,8 @@ namespace TesterAt
                 gfx.CopyFromScreen(Screen.PrimaryScreen.Bounds.X, Screen.PrimaryScreen.Bounds.Y, 0, 0,
                     Screen.PrimaryScreen.Bounds.Size, CopyPixelOperation.SourceCopy);
                 bmp.Save(filepath, System.Drawing.Imaging.ImageFormat.Png);
+                gfx.Dispose();
+                bmp.Dispose();
             }
             catch (Exception exp)
             {

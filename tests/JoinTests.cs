@@ -17,18 +17,21 @@ namespace TesterAt.Tests
             TestFolder main = new TestFolder();
             TestFolder inner = new TestFolder();
             string child = inner.Write("child.vbs", "Logger.Pass \"inner\", \"ok\"\nLogger.Fail \"inner\", \"bad\"\nutil.PrintOut \"from child\"\n" +
-                "k = 7\nutil.PrintOut util.Eval(\"k\")\nutil.KillProcessByID -5\n");
+                "k = 7\nutil.PrintOut util.Eval(\"k\")\nutil.KillProcessByID -5\nutil.Wait -1\n");
+            TestFolder bare = new TestFolder();
+            File.Delete(Path.Combine(bare.Dir, "Config.xml"));
 
-            string result = main.Run("parent.vbs",
-                "k = 3\nr = Test.Run(\"" + child + "\")\nutil.PrintOut r\nLogger.Complete \"nested\", r\n");
+            string result = main.RunClosingMessages("parent.vbs",
+                "k = 3\nr = Test.Run(\"" + child + "\")\nutil.PrintOut r\nLogger.Complete \"nested\", r\n" +
+                "util.PrintOut \"[\" & Test.Run(\"" + bare.Write("bare.vbs", "Logger.Pass \"bare\", \"ok\"\n") + "\") & \"]\"\n");
 
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:1", result);
-            Assert.Equal("from child\r\n7\r\nPass:1 ; Fail:2 ; Complete:0", ExtremeTest.PrintValue);
+            Assert.Equal("from child\r\n7\r\nPass:1 ; Fail:3 ; Complete:0\r\n[]", ExtremeTest.PrintValue);
             string report = inner.Report("child.vbs");
             Assert.Equal(1, TestFolder.Rows(report, "Pass"));
             Assert.Equal(1, TestFolder.Rows(report, "Fail"));
             Assert.Contains("<td>    at global code [Script Document]:   <Line> 2:0 -> r = Test.Run(", report);
-            Assert.Contains("<td>Pass:1 ; Fail:2 ; Complete:0</td>", main.Report("parent"));
+            Assert.Contains("<td>Pass:1 ; Fail:3 ; Complete:0</td>", main.Report("parent"));
         }
 
         [Fact]

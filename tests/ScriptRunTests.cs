@@ -36,6 +36,18 @@ namespace TesterAt.Tests
             return new Script().Run(Write(name, script));
         }
 
+        /// <summary>Runs the script on its own thread, closing each message box as a user would.</summary>
+        public string RunClosingMessages(string name, string script)
+        {
+            string path = Write(name, script), result = null;
+            Thread run = new Thread(() => result = new Script().Run(path));
+            run.Start();
+            for (int i = 0; i < 100 && !run.Join(100); i++)
+                foreach (Form box in Application.OpenForms.Cast<Form>().ToList()) box.BeginInvoke(new Action(box.Close));
+            Assert.False(run.IsAlive);
+            return result;
+        }
+
         /// <summary>The newest report page of the test, and its folder.</summary>
         public string Report(string test, out string folder)
         {
@@ -62,10 +74,10 @@ namespace TesterAt.Tests
         public void RunWithLibraryWritesReportAndResult()
         {
             TestFolder f = new TestFolder();
-            string lib = f.Write("lib.vbs", "Function Twice(x)\r\n    Twice = x * 2\r\nEnd Function\r\n");
+            string lib = f.Write("lib.vbs", "Function Twice(x)\r\n    Twice = x * _\r\n        2\r\nEnd Function\r\n");
             File.WriteAllText(Path.Combine(f.Dir, "Config.xml"), "<Config><Library>." + lib + "</Library><Report>" + Path.Combine(f.Dir, "reports") + "</Report></Config>");
 
-            string result = f.Run("first.vbs", "If Twice(21) = 42 Then\n  Logger.Pass \"Twice\", \"42\"\nElse\n  Logger.Fail \"Twice\", \"not 42\"\nEnd If\nLogger.Complete \"End\", \"done\"\n");
+            string result = f.RunClosingMessages("first.vbs", "If Twice(21) = 42 Then\n  Logger.Pass \"Twice\", \"42\"\nElse\n  Logger.Fail \"Twice\", \"not 42\"\nEnd If\nLogger.Complete \"End\", \"done\"\n");
 
             Assert.Equal("Pass:1 ; Fail:0 ; Complete:1", result);
             string folder;
@@ -88,15 +100,8 @@ namespace TesterAt.Tests
             TestFolder f = new TestFolder();
             File.Delete(Path.Combine(f.Dir, "Config.xml"));
             string name = "nocfg" + Guid.NewGuid().ToString("N") + ".vbs";
-            string script = f.Write(name, "Logger.Pass \"one\", \"1\"\n");
-            string result = null;
-            Thread run = new Thread(() => result = new Script().Run(script));
-            run.Start();
-            // Each message is closed as a user would close it.
-            for (int i = 0; i < 100 && !run.Join(100); i++)
-                foreach (Form box in Application.OpenForms.Cast<Form>().ToList()) box.BeginInvoke(new Action(box.Close));
+            string result = f.RunClosingMessages(name, "Logger.Pass \"one\", \"1\"\n");
 
-            Assert.False(run.IsAlive);
             Assert.Equal("", result);
             Assert.Empty(Directory.GetFiles(f.Dir, "*.hta", SearchOption.AllDirectories));
             Assert.Empty(Directory.GetFiles(Environment.CurrentDirectory, "*" + name + "*"));
@@ -192,11 +197,11 @@ namespace TesterAt.Tests
         public void FailingHostCallGivesErrorRowAndRunGoesOn()
         {
             TestFolder f = new TestFolder();
-            string result = f.Run("err.vbs", "util.KillProcessByID -5\nLogger.Pass \"after\", \"still running\"\n");
+            string result = f.Run("err.vbs", "util.KillProcessByID -5\nutil.Wait -1\nLogger.Pass \"after\", \"still running\"\n");
 
-            Assert.Equal("Pass:1 ; Fail:1 ; Complete:0", result);
+            Assert.Equal("Pass:1 ; Fail:2 ; Complete:0", result);
             string report = f.Report("err");
-            Assert.Equal(1, TestFolder.Rows(report, "Error On Action"));
+            Assert.Equal(2, TestFolder.Rows(report, "Error On Action"));
             Assert.Contains("Error at Line: 1 File: " + Path.Combine(f.Dir, "err.vbs"), report);
         }
     }
