@@ -565,9 +565,7 @@ namespace TesterAt
             catch (Exception ex)
             {
 
-                // This report name is different from the method name, so look up errors from this
-                // method in the report under this string.
-                string sFunction = "ProfileSetProxy_FireFoxOptions";
+                string sFunction = "SetProxy_FireFoxOptions";
 
                 if (ExtremeTest.bShowErrorPopup == true)
                 {

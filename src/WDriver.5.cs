@@ -435,8 +435,9 @@ namespace TesterAt
                 try
                 {
                     // Exceptions from the lookup are swallowed, so a bad locator or a missing
-                    // repository entry reads as "not found yet" and the loop keeps polling.
-                    ParseObjectStringSup(sObjstring);
+                    // repository entry reads as "not found yet" and the loop keeps polling. The
+                    // full parser takes levels and Index parts, and suppresses its lookup errors.
+                    ParseObjectString(sObjstring);
                 }
                 catch { }
                 // The sleep comes after the lookup, so even a successful first try costs 100 ms.
@@ -456,7 +457,7 @@ namespace TesterAt
             we = null;
             try
             {
-                ParseObjectStringSup(sObjstring);
+                ParseObjectString(sObjstring);
             }
             catch { }
             if (we == null) { return (false); } else { return (true); }

@@ -3,6 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace TesterAt.Tests
@@ -94,14 +99,31 @@ namespace TesterAt.Tests
         {
             TestFolder f = new TestFolder();
             string shot = Path.Combine(f.Dir, "page.png");
-            string printed = Web(
+            string printed = null;
+            List<int> tops = new List<int>();
+            HashSet<Form> seen = new HashSet<Form>();
+            // The top edge of each highlight is caught while it shows; the second highlight comes
+            // after a scroll.
+            Thread run = new Thread(() => printed = Web(
                 "wd.TakeScreenshot \"" + shot + "\"\nutil.PrintOut wd.ExecuteScript(\"return 6 * 7\")\n" +
                 "util.PrintOut \"[\" & wd.ExecuteScript(\"document.title = 'X'\") & \"]\"\n" +
-                "util.PrintOut wd.ExecuteScript(\"id::user\", \"return arguments[0].id\")\nwd.Highlight \"id::go\"\n" +
+                "util.PrintOut wd.ExecuteScript(\"id::user\", \"return arguments[0].id\")\n" +
+                "wd.ExecuteScript \"document.body.style.height = '3000px'\"\nwd.Highlight \"id::later\"\n" +
+                "wd.ExecuteScript \"window.scrollTo(0, 150)\"\nwd.Highlight \"id::later\"\n" +
                 "wd.InitializeAction\nwd.DoubleClick_Action \"id::keys\"\nwd.SendKeys_Action \"id::keys\", \"q\"\nwd.BuildAndPerform_Action\n" +
-                "util.PrintOut wd.GetText(\"id::keys\")\n", f);
+                "util.PrintOut wd.GetText(\"id::keys\")\n", f));
+            run.Start();
+            while (!run.Join(20))
+                try
+                {
+                    List<Form> edges = Application.OpenForms.Cast<Form>().Where(x => x.BackColor == Color.Red).ToList();
+                    if (edges.Count > 0 && !seen.Contains(edges[0])) tops.Add(edges[0].Top);
+                    seen.UnionWith(edges);
+                }
+                catch (InvalidOperationException) { }
 
             Assert.Equal("42\r\n[]\r\nuser\r\nkeys:dbl;q;", printed);
+            Assert.Equal(new[] { tops[0], tops[0] - 150 }, tops);
             Assert.Equal("Pass:0 ; Fail:0 ; Complete:0", result);
             Assert.True(new FileInfo(shot).Length > 0);
         }
@@ -135,9 +157,10 @@ namespace TesterAt.Tests
                 "wd.SetImplicitWait 0\nwd.Click \"classname::item,Index::2>==>tagname::button\"\n" +
                 "util.PrintOut wd.GetText(\"classname::item,Index::2>==>tagname::button\")\nutil.PrintOut wd.Exist(\"id::list\")\n" +
                 "util.PrintOut \"[\" & wd.GetText(\"id::list>==>id::nothere\") & \"]\"\n" +
-                "wd.Click \"id::later\"\nutil.PrintOut wd.Exist(\"id::late\", 5)\n", f);
+                "wd.Click \"id::later\"\nutil.PrintOut wd.Exist(\"id::late\", 5)\n" +
+                "util.PrintOut wd.Exist(\"classname::item,Index::2>==>tagname::button\") & wd.Exist(\"id::agree,Index::0\", 1)\n", f);
 
-            Assert.Equal("C clicked\r\nTrue\r\n[]\r\nTrue", printed);
+            Assert.Equal("C clicked\r\nTrue\r\n[]\r\nTrue\r\nTrueTrue", printed);
             Assert.Equal("Pass:0 ; Fail:1 ; Complete:0", result);
             Assert.Contains("<td>GetText</td>", f.Report("web"));
         }
