@@ -43,7 +43,7 @@ namespace TesterAt
                 Report_Nested.sTab2 = "<table width=\"872\" height=\"148\" border=\"1\">\r\n  <tr bgcolor=\"#0099CC\">\r\n    <th width=\"125\"><div align=\"center\">Step Name </div></th>\r\n    <th width=\"368\"> <div align=\"center\">Description </div></th>\r\n    <th width=\"103\"><div align=\"center\">Actual</div></th>\r\n    <th width=\"96\"><div align=\"center\">Expected</div></th>\r\n    <th width=\"146\"><div align=\"center\">Status</div></th>\r\n  </tr>\r\n";
                 Report_Nested.sMid = "<tr bgcolor= \"mycolor\">\r\n    <td>STEP</td>\r\n    <td>DESC</td>\r\n    <td>ACTUAL</td>\r\n    <td>EXPECTED</td>\r\n    <td>RESULT</td>\r\n  </tr>";
 
-                Report_Nested.sMidSS = "<tr bgcolor= \"mycolor\">\r\n    <td>STEP</td>\r\n    <td>DESC</td>\r\n    <td>ACTUAL</td>\r\n    <td>EXPECTED</td>\r\n    <td>\r\n    <a href=\"\" value=\"Screenshot\"\r\n      onmouseover = \"changeVisibility(this,value)\"\r\n     >\r\n    RESULT\r\n   </a>\r\n  <img  onmouseout = \"Release(this)\"   id = \"place-holder-1\" style=\"zindex: 100; visibility: hidden; position: absolute;\" />\r\n</td>\r\n  </tr>\r\n";
+                Report_Nested.sMidSS = "<tr bgcolor= \"mycolor\">\r\n    <td>STEP</td>\r\n    <td>DESC</td>\r\n    <td>ACTUAL</td>\r\n    <td>EXPECTED</td>\r\n    <td>\r\n    <a href=\"\" value=\"Screenshot\"\r\n      onmouseover = \"changeVisibility(this,this.getAttribute('value'))\"\r\n     >\r\n    RESULT\r\n   </a><img  onmouseout = \"Release(this)\"   id = \"place-holder-1\" style=\"zindex: 100; visibility: hidden; position: absolute;\" />\r\n</td>\r\n  </tr>\r\n";
 
                 Report_Nested.slast = "</table>\r\n</body>\r\n</html>\r\n";
 

@@ -116,11 +116,10 @@ function Release(elem) {
     <td>EXPECTED</td>
     <td>
     <a href="""" value=""Screenshot""
-      onmouseover = ""changeVisibility(this,value)""
+      onmouseover = ""changeVisibility(this,this.getAttribute('value'))""
      >
     RESULT
-   </a>
-  <img  onmouseout = ""Release(this)""   id = ""place-holder-1"" style=""zindex: 100; visibility: hidden; position: absolute;"" />
+   </a><img  onmouseout = ""Release(this)""   id = ""place-holder-1"" style=""zindex: 100; visibility: hidden; position: absolute;"" />
 </td>
   </tr>
 ";
@@ -244,6 +243,7 @@ function Release(elem) {
                    FileAccess.Read);
 
                 doc.Load(fs);
+                fs.Close();
                 list = doc.GetElementsByTagName(tags);
                 // Inner XML is used as is, so any markup or entity inside the element becomes part
                 // of the path text.

@@ -116,8 +116,8 @@ namespace TesterAt
         /// <summary>
         /// Row with a screenshot. The word Screenshot in the link's value is replaced with the
         /// image file name, which must sit in the same folder as the HTML file so the relative src
-        /// resolves. The img must stay directly after the a element, because the script reaches it
-        /// through nextSibling.
+        /// resolves. The img must stay directly after the a element, with no space between them,
+        /// because the script reaches it through nextSibling.
         /// </summary>
         public static string sMidSS = "<tr bgcolor= \"mycolor\">\r\n" +
 "    <td>STEP</td>\r\n" +
@@ -127,11 +127,10 @@ namespace TesterAt
 
 "    <td>\r\n" +
 "    <a href=\"\" value=\"Screenshot\"\r\n" +
-"      onmouseover = \"changeVisibility(this,value)\"\r\n" +
+"      onmouseover = \"changeVisibility(this,this.getAttribute('value'))\"\r\n" +
 "     >\r\n" +
 "    RESULT\r\n" +
-"   </a>\r\n" +
-"  <img  onmouseout = \"Release(this)\"   id = \"place-holder-1\" style=\"zindex: 100; visibility: hidden; position: absolute;\" />\r\n" +
+"   </a><img  onmouseout = \"Release(this)\"   id = \"place-holder-1\" style=\"zindex: 100; visibility: hidden; position: absolute;\" />\r\n" +
 "</td>\r\n" +
 "  </tr>\r\n";
 	
@@ -253,6 +252,7 @@ namespace TesterAt
             string mypath = ExtremeTest.TestData_Nested["PATH"].ToString();
                 FileStream fs = new FileStream(mypath + @"\Config.xml", FileMode.Open, FileAccess.Read);
                 doc.Load(fs);
+                fs.Close();
                 xn = doc.GetElementsByTagName(findxml);
                 string outer = xn[0].InnerXml;
                 return outer;
@@ -514,7 +514,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,b);
+                            Fail(Step, Description, sAct, sExp, b);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());
@@ -569,7 +569,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,ScreenShotPath);
+                            Fail(Step, Description, sAct, sExp, ScreenShotPath);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());
@@ -852,7 +852,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,b);
+                            Complete(Step, Description, b);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());
@@ -905,7 +905,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,ScreenShotPath);
+                            Complete(Step, Description, ScreenShotPath);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());
@@ -983,7 +983,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,b);
+                            Complete(Step, Description, sAct, sExpec, b);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());
@@ -1035,7 +1035,7 @@ namespace TesterAt
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
-                            Fail(Step, Description,ScreenShotPath);
+                            Complete(Step, Description, sAct, sExpec, ScreenShotPath);
                             break;
                         case "Ignore":
                             ActionError(message, StackTrace());

@@ -165,6 +165,13 @@ namespace TesterAt.Tests
             Assert.True(File.Exists(Path.Combine(folder, "given.png")));
             string taken = Regex.Match(report, "value=\"(text-[^\"]+\\.png)\"").Groups[1].Value;
             Assert.True(new FileInfo(Path.Combine(folder, taken)).Length > 0);
+
+            // In a browser, hovering a row's link shows its screenshot.
+            File.WriteAllText(Path.Combine(folder, "rows.html"), report);
+            f.Run("hover.vbs", WebTests.Chrome + "wd.NavigateToUrl \"file://" + folder + "/rows.html\"\n" +
+                "wd.InitializeAction\nwd.MoveToElement_Action \"tagname::a\"\nwd.BuildAndPerform_Action\n" +
+                "util.PrintOut wd.GetCssValue(\"tagname::img\", \"visibility\") & \" \" & wd.ExecuteScript(\"return document.images[0].src\")\nwd.Quit\n");
+            Assert.Equal("visible file://" + folder + "/given.png", ExtremeTest.PrintValue);
         }
 
         [Fact]

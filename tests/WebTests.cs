@@ -18,7 +18,7 @@ namespace TesterAt.Tests
         public static readonly string Pages = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../web"));
         public static readonly string Page = "file://" + Pages + "/page.html";
 
-        const string Chrome =
+        internal const string Chrome =
             "wd.InitializeChromeOptions\n" +
             "wd.AddArgument_ChromeOptions \"--headless\"\n" +
             "wd.AddArgument_ChromeOptions \"--no-sandbox\"\n" +
