@@ -1087,7 +1087,7 @@ namespace TesterAt
                 System.Windows.Point targetPoint;
                 // An element with no clickable point fails into the error path instead of being
                 // clicked at the top-left corner of the screen.
-                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = ae.GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1132,7 +1132,7 @@ namespace TesterAt
                 //Get All the Children
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1348,7 +1348,7 @@ namespace TesterAt
             {
                 AutomationElement ae = getElement(strObject);
                 System.Windows.Point targetPoint;
-                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = ae.GetClickablePoint();
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1393,7 +1393,7 @@ namespace TesterAt
                 //Get All the Children
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1437,7 +1437,7 @@ namespace TesterAt
                 AutomationElement ae = getElement(strObject);
                 ae.SetFocus();
                 System.Windows.Point targetPoint;
-                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = ae.GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1480,7 +1480,7 @@ namespace TesterAt
                 AutomationElementCollection col = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.IsKeyboardFocusableProperty, true));
                 col[iNode].SetFocus();
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1528,7 +1528,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X + x, (int)targetPoint.Y + y);
             }
@@ -1618,7 +1618,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClickRight((int)targetPoint.X + x, (int)targetPoint.Y + y);
             }
@@ -1662,7 +1662,7 @@ namespace TesterAt
                 col[iNode].SetFocus();
 
                 System.Windows.Point targetPoint;
-                if (col[iNode].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = col[iNode].GetClickablePoint();
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1744,7 +1744,7 @@ namespace TesterAt
                 AutomationElement ae = getElement(strObject);
                 ae.SetFocus();
                 System.Windows.Point targetPoint;
-                if (ae.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = ae.GetClickablePoint();
 
                 oNative.MouseClickRight((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1802,7 +1802,7 @@ namespace TesterAt
                 subItem.SetFocus();
 
                 System.Windows.Point targetPoint;
-                if (subItem.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = subItem.GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1860,7 +1860,7 @@ namespace TesterAt
                 subItem.SetFocus();
 
                 System.Windows.Point targetPoint;
-                if (subItem.TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = subItem.GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1910,7 +1910,7 @@ namespace TesterAt
                 //Now Access the DropDown List
                 AutomationElementCollection children = ae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ListItem));
                 System.Windows.Point targetPoint;
-                if (children[item].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = children[item].GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }
@@ -1966,7 +1966,7 @@ namespace TesterAt
                 //Now Access the DropDown List
                 AutomationElementCollection children = Childae.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.ListItem));
                 System.Windows.Point targetPoint;
-                if (children[item].TryGetClickablePoint(out targetPoint) == false) throw new InvalidOperationException("The element has no clickable point.");
+                targetPoint = children[item].GetClickablePoint();
 
                 oNative.MouseClick((int)targetPoint.X, (int)targetPoint.Y);
             }

@@ -25,6 +25,11 @@ namespace System.Windows.Automation
         public ElementNotAvailableException() : base("The element is not available.") { }
     }
 
+    public class NoClickablePointException : Exception
+    {
+        public NoClickablePointException() : base("The element has no clickable point.") { }
+    }
+
     public class AutomationIdentifier
     {
         public string ProgrammaticName { get; private set; }
@@ -402,6 +407,13 @@ namespace System.Windows.Automation
         {
             patternObject = pattern.Create(this);
             return patternObject != null;
+        }
+
+        public WPoint GetClickablePoint()
+        {
+            WPoint p;
+            if (!TryGetClickablePoint(out p)) throw new NoClickablePointException();
+            return p;
         }
 
         public bool TryGetClickablePoint(out WPoint clickablePoint)
