@@ -1107,8 +1107,7 @@ namespace TesterAt
         /// </summary>
         private String ReplaceCC(Match m)
         {
-            String x = m.ToString().Replace(",", "^^??jas");
-            return x;
+            return m.ToString().Replace(",", "^^??jas");
         }
 
         /// <summary>
@@ -1117,15 +1116,13 @@ namespace TesterAt
         /// </summary>
         private String getformattedstring(String str)
         {
-            String s=str;
             // The group only captures the word Index. The whole match, comma included, is what
             // ReplaceCC receives.
             String r=",(Index)";
 
             Regex rx = new Regex(r, RegexOptions.IgnoreCase);
             MatchEvaluator meCommaChange = new MatchEvaluator(ReplaceCC);
-            String Changedval = rx.Replace(s, meCommaChange);
-            return Changedval;
+            return rx.Replace(str, meCommaChange);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             rp.ActionError(name, rp.StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             rp.ActionError(name, rp.StackTrace());
@@ -134,7 +134,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             rp.ActionError(name, rp.StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             rp.ActionError(name, rp.StackTrace());
