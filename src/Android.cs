@@ -85,7 +85,7 @@ namespace TesterAt
         /// The touch-action chain used by the *_TouchAction methods. Reset_TouchAction sets it back
         /// to null.
         /// </summary>
-        private static TouchAction T1 = null;
+        private static TouchAction touchChain = null;
 
         /// <summary>
         /// The chain a step adds to; the first step after a reset starts a new one on the current
@@ -93,7 +93,7 @@ namespace TesterAt
         /// </summary>
         private static TouchAction Touch
         {
-            get { return T1 = T1 ?? new TouchAction(Andriver); }
+            get { return touchChain = touchChain ?? new TouchAction(Andriver); }
         }
 
         private OR oRep = new OR();
@@ -387,8 +387,7 @@ namespace TesterAt
         {
             // A match of ",Index" becomes ",Index" with its comma swapped for a marker. The Index
             // part can then be told apart from commas inside a locator value.
-            string str = m.ToString().Replace(",", "^^??jas");
-            return str;
+            return m.ToString().Replace(",", "^^??jas");
         }
 
         /// <summary>
@@ -397,12 +396,10 @@ namespace TesterAt
         /// </summary>
         private string getformattedstring(string str)
         {
-            string sTemp = str;
             string sClean = ",(Index)";
             Regex rg = new Regex(sClean, RegexOptions.IgnoreCase);
             MatchEvaluator evaluator = new MatchEvaluator(ReplaceCC);
-            string str2 = rg.Replace(sTemp, evaluator);
-            return str2;
+            return rg.Replace(str, evaluator);
         }
 
         /// <summary>
@@ -2365,9 +2362,8 @@ namespace TesterAt
         {
             try
             {
-                ScreenOrientation x1 = Andriver.Orientation;
                 // This returns the enum name, "Landscape" or "Portrait".
-                return x1.ToString();
+                return Andriver.Orientation.ToString();
             }
             catch (Exception e)
             {
@@ -2410,7 +2406,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Perform();
+                touchChain.Perform();
             }
             catch (Exception e)
             {
@@ -2751,9 +2747,9 @@ namespace TesterAt
         {
             // The chain that the touch-action calls built is added to a new MultiAction, which is
             // then performed.
-            MultiAction M1 = new MultiAction(Andriver);
-            M1.Add(T1);
-            Andriver.PerformMultiAction(M1);
+            MultiAction multiAction = new MultiAction(Andriver);
+            multiAction.Add(touchChain);
+            Andriver.PerformMultiAction(multiAction);
         }
 
         /// <summary>
@@ -2762,7 +2758,7 @@ namespace TesterAt
         public void Reset_TouchAction()
         {
             // This only drops the reference. No pending chain is cancelled on the device.
-            T1 = null;
+            touchChain = null;
         }
 
         /// <summary>
@@ -2772,7 +2768,7 @@ namespace TesterAt
         {
             try
             {
-                T1.Cancel();
+                touchChain.Cancel();
             }
             catch (Exception e)
             {
@@ -5677,8 +5673,7 @@ namespace TesterAt
                 ParseMultiObjectString(sObjstring);
                 // A lookup with no matches gives 0. An unrecognised locator name leaves wlAnd from
                 // the previous query, so the count from that query is returned.
-                int num = wlAnd.Count;
-                return num;
+                return wlAnd.Count;
             }
             catch (Exception e)
             {
