@@ -149,12 +149,12 @@ System.Drawing.Graphics.FromImage(screen);
 System.Windows.Forms.Screen.PrimaryScreen.Bounds.Y,
                 0, 0, screen.Size, System.Drawing.CopyPixelOperation.SourceCopy);
 
-            System.Drawing.Rectangle newBmp = new System.Drawing.Rectangle(0,
+            System.Drawing.Rectangle templateRect = new System.Drawing.Rectangle(0,
 0, template.Width, template.Height);
             System.Drawing.Imaging.PixelFormat pixelFormat =
 System.Drawing.Imaging.PixelFormat.Format24bppRgb;
             System.Drawing.Imaging.BitmapData templateData =
-template.LockBits(newBmp,
+template.LockBits(templateRect,
 System.Drawing.Imaging.ImageLockMode.ReadOnly, pixelFormat);
 
             System.Drawing.Imaging.BitmapData screenData =
@@ -203,14 +203,14 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             matchFound = true;
                             for (xTemp = 0; xTemp < templateWidth; xTemp++)
                             {
-                                int f1 = (int)*pScreen;
-                                int f2 = f1 - colorTolerance;
-                                int f3 = f1 + colorTolerance;
-                                int f4 = (int)*pTemplate;
+                                int screenByte = *pScreen;
+                                int lowest = screenByte - colorTolerance;
+                                int highest = screenByte + colorTolerance;
+                                int templateByte = *pTemplate;
 
                                 // A byte fails when the template byte lies outside screen byte
                                 // plus or minus colorTolerance.
-                                if (f3 < f4 || f2 > f4)
+                                if (highest < templateByte || lowest > templateByte)
                                 {
                                     matchFound = false;
                                     break;
@@ -338,8 +338,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             int redValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).R);
                             // A channel matches when it lies within colorTolerance of the
                             // template. With tolerance 0, screen 120 and template 121 fail.
-                            if (((int)(screenRed) + colorTolerance < (int)(redValueTemplate))
-                             || ((int)(screenRed) - colorTolerance > (int)(redValueTemplate)))
+                            if ((screenRed + colorTolerance < redValueTemplate)
+                             || (screenRed - colorTolerance > redValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;
@@ -351,8 +351,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             //greenValueTemplate = green of the current pixel of the template image
 
                             int greenValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).G);
-                            if (((int)(screenGreen) + colorTolerance < (int)(greenValueTemplate))
-                             || ((int)(screenGreen) - colorTolerance > (int)(greenValueTemplate)))
+                            if ((screenGreen + colorTolerance < greenValueTemplate)
+                             || (screenGreen - colorTolerance > greenValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;
@@ -366,8 +366,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             //blueValueTemplate = blue of the current pixel of the template image
 
                             int blueValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).B);
-                            if (((int)(screenBlue) + colorTolerance < (int)(blueValueTemplate))
-                             || ((int)(screenBlue) - colorTolerance > (int)(blueValueTemplate)))
+                            if ((screenBlue + colorTolerance < blueValueTemplate)
+                             || (screenBlue - colorTolerance > blueValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;
@@ -476,8 +476,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             //redValueTemplate = red of the current pixel of the template image
 
                             int redValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).R);
-                            if (((int)(screenRed) + colorTolerance < (int)(redValueTemplate))
-                             || ((int)(screenRed) - colorTolerance > (int)(redValueTemplate)))
+                            if ((screenRed + colorTolerance < redValueTemplate)
+                             || (screenRed - colorTolerance > redValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;
@@ -489,8 +489,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             //greenValueTemplate = green of the current pixel of the template image
 
                             int greenValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).G);
-                            if (((int)(screenGreen) + colorTolerance < (int)(greenValueTemplate))
-                             || ((int)(screenGreen) - colorTolerance > (int)(greenValueTemplate)))
+                            if ((screenGreen + colorTolerance < greenValueTemplate)
+                             || (screenGreen - colorTolerance > greenValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;
@@ -504,8 +504,8 @@ screen.LockBits(new System.Drawing.Rectangle(0, 0, screen.Width, screen.Height),
                             //blueValueTemplate = blue of the current pixel of the template image
 
                             int blueValueTemplate = Convert.ToInt32(bmp2.GetPixel(countBmp, countBmp2).B);
-                            if (((int)(screenBlue) + colorTolerance < (int)(blueValueTemplate))
-                             || ((int)(screenBlue) - colorTolerance > (int)(blueValueTemplate)))
+                            if ((screenBlue + colorTolerance < blueValueTemplate)
+                             || (screenBlue - colorTolerance > blueValueTemplate))
                             {
                                 compareOfPixel = true;
                                 break;

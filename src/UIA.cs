@@ -3161,20 +3161,17 @@ namespace TesterAt
         {
             // "^^??jas" is the property separator that getElement and getElements split on. It
             // must stay identical in all three places.
-            string s = m.ToString().Replace(",", "^^??jas");
-            return (s);
+            return m.ToString().Replace(",", "^^??jas");
         }
 
         public string getformattedstring(string str)
         {
-            string s = str;
             // Only a comma directly followed by one of these keywords becomes a separator. The
             // match ignores case, so ",name" also counts.
             string searchText = @",(ACCELERATORKEY|ACCESSKEY|AUTOMATIONID|CONTROLTYPE|BOUNDINGRECTANGLE|CLASSNAME|CLICKABLEPOINT|CULTURE|FRAMEWORKID|HASKEYBOARDFOCUS|HELPTEXT|ISCONTENTELEMENT|ISCONTROLELEMENT|ISDOCKPATTERNAVAILABLE|ISENABLED|ISEXPANDCOLLAPSEPATTERNAVAILABLE|ISGRIDITEMPATTERNAVAILABLE|ISGRIDPATTERNAVAILABLE|ISINVOKEPATTERNAVAILABLE|ISITEMCONTAINERPATTERNAVAILABLE|ISKEYBOARDFOCUSABLE|ISMULTIPLEVIEWPATTERNAVAILABLE|ISOFFSCREEN|ISPASSWORD|ISRANGEVALUEPATTERNAVAILABLE|ISREQUIREDFORFORM|ISSCROLLITEMPATTERNAVAILABLE|ISSCROLLPATTERNAVAILABLE|ISSELECTIONITEMPATTERNAVAILABLE|ISSELECTIONPATTERNAVAILABLE|ISSYNCHRONIZEDINPUTPATTERNAVAILABLE|ISTABLEITEMPATTERNAVAILABLE|ISTABLEPATTERNAVAILABLE|ISTEXTPATTERNAVAILABLE|ISTOGGLEPATTERNAVAILABLE|ISTRANSFORMPATTERNAVAILABLE|ISVALUEPATTERNAVAILABLE|ISVIRTUALIZEDITEMPATTERNAVAILABLE|ISWINDOWPATTERNAVAILABLE|ITEMSTATUS|ITEMTYPE|LABELEDBY|LOCALIZEDCONTROLTYPE|NAME|NATIVEWINDOWHANDLE|HWND|ORIENTATION|PROCESSID|RUNTIMEID|INDEX)";
             System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(searchText, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.MatchEvaluator me = new System.Text.RegularExpressions.MatchEvaluator(ReplaceCC);
-            string r2 = r.Replace(s, me);
-            return r2;            
+            return r.Replace(str, me);            
         }
 
         /// <summary>
@@ -3254,10 +3251,7 @@ namespace TesterAt
                 string propValue = null;
                 elem = elem1;
 
-                System.Type cl = typeof(System.Windows.Automation.AutomationElement);
-
-                string strObj = strObject;
-                string[] arrObjs = strObj.Split(new string[] { ">==>" }, StringSplitOptions.None);
+                string[] arrObjs = strObject.Split(new string[] { ">==>" }, StringSplitOptions.None);
                 for (int i = 0; i < arrObjs.Length; i++)
                 {
                     string strObj2 = arrObjs[i];
@@ -3265,14 +3259,13 @@ namespace TesterAt
                     propCon1 = null;
                     propCon = null;
                     cond = null;
-                    bool bool_flag = false;
-                    int iNdex = 0;
+                    int index = 0;
 
                     for (int j = 0; j < arrProps.Length; j++)
                     {
                         string str_obj2 = arrProps[j];
                         // The "OBJECT" marker token only selects this path and adds no condition.
-                        if (str_obj2.ToString().ToUpper() == "OBJECT")
+                        if (str_obj2.ToUpper() == "OBJECT")
                         {
                         }
                         else
@@ -3305,7 +3298,7 @@ namespace TesterAt
                             }
                             else if (propType.ToUpper() == "INDEX")
                             {
-                                iNdex = Int32.Parse(propValue);
+                                index = Int32.Parse(propValue);
                             }
                             else
                             {
@@ -3339,17 +3332,17 @@ namespace TesterAt
                             elemCol = elem.FindAll(searchStrategy, cond);
                             // The INDEX token picks among the matches, 0-based. An index past the
                             // end throws and is handled by the catch.
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                         else if (propCon1 != null)
                         {
                             elemCol = elem.FindAll(searchStrategy, propCon1);
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                         else
                         {
                             elemCol = elem.FindAll(searchStrategy, propCon);
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                     }
                     else
@@ -3357,17 +3350,17 @@ namespace TesterAt
                         if (cond != null)
                         {
                             elemCol = nextElem.FindAll(searchStrategy, cond);
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                         else if (propCon1 != null)
                         {
                             elemCol = nextElem.FindAll(searchStrategy, propCon1);
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                         else
                         {
                             elemCol = nextElem.FindAll(searchStrategy, propCon);
-                            nextElem = elemCol[iNdex];
+                            nextElem = elemCol[index];
                         }
                     }
                 }
@@ -3440,15 +3433,11 @@ namespace TesterAt
                     elem = RootElem;
                 }
 
-                System.Type cl = typeof(System.Windows.Automation.AutomationElement);
-
-                string strObj = strObject;
-                string[] arrObjs = strObj.Split(new string[] { ">==>" }, StringSplitOptions.None);
+                string[] arrObjs = strObject.Split(new string[] { ">==>" }, StringSplitOptions.None);
 
                 bool bSearch = true;
                 int matchCount = -1;
                 int reqIndex = -10;
-                bool bIndexSearch = false;
 
                 for (int i = 0; i < arrObjs.Length; i++)
                 {
@@ -3468,7 +3457,6 @@ namespace TesterAt
                     string[] arrProps = strObj2.Split(new string[] { "^^??jas" }, StringSplitOptions.None);
 
                     matchCount = -1;
-                    bIndexSearch = false;
                     if (nextElem == null)
                     {
                         // The first token of a step is a control type such as "Button". The search
@@ -3491,7 +3479,7 @@ namespace TesterAt
                     }
                     else
                     {
-                        if (arrProps[0].ToString().ToUpper() != "OBJECT")
+                        if (arrProps[0].ToUpper() != "OBJECT")
                         {
                             elemCol = nextElem.FindAll(TreeScope.Subtree, new PropertyCondition(AutomationElement.ControlTypeProperty, getControl(arrProps[0])));
                         }
