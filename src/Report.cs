@@ -154,11 +154,11 @@ function Release(elem) {
             initText = initText.Replace("Report", ExtremeTest.TestData["NAME"].ToString());
             string rep = "";
             // The machine name fills the Machine row. The User row comes from TestData instead.
-            string user = System.Environment.MachineName.ToString();
+            string machine = System.Environment.MachineName;
             rep = stabDetails.Replace("myTestName", ExtremeTest.TestData["NAME"].ToString());
             rep = rep.Replace("myTestPath", ExtremeTest.TestData["PATH"].ToString());
             rep = rep.Replace("myUser", ExtremeTest.TestData["USER"].ToString());
-            rep = rep.Replace("myMachine", user);
+            rep = rep.Replace("myMachine", machine);
             rep = rep.Replace("myStart", ExtremeTest.TestData["START"].ToString());
             rep = rep.Replace("myEnd", DateTime.Now.ToString());
             stabDetails = rep;
@@ -215,7 +215,7 @@ function Release(elem) {
                 // "ort", fails to parse, leaves res at 0 and is ignored.
                 string name2 = d.Substring(3);
                 int res;
-                bool bres = int.TryParse(name2, out res);
+                int.TryParse(name2, out res);
                 if (res > actNo) actNo = res;
             }
             // The number is appended with no padding, so Rep10 sorts before Rep2 by name, but the

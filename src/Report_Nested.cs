@@ -169,12 +169,12 @@ namespace TesterAt
             // so the page title becomes the test name.
             initText = initText.Replace("Report", ExtremeTest.TestData_Nested["NAME"].ToString());
             string sreport = "";
-            string mymac = System.Environment.MachineName.ToString();
+            string machine = System.Environment.MachineName;
 
             sreport = stabDetails.Replace("myTestName", ExtremeTest.TestData_Nested["NAME"].ToString());
             sreport = sreport.Replace("myTestPath", ExtremeTest.TestData_Nested["PATH"].ToString());
             sreport = sreport.Replace("myUser", ExtremeTest.TestData_Nested["USER"].ToString());
-            sreport = sreport.Replace("myMachine", mymac);
+            sreport = sreport.Replace("myMachine", machine);
             sreport = sreport.Replace("myStart", ExtremeTest.TestData_Nested["START"].ToString());
             // The end time is the moment this method runs, not the time of the last step.
             sreport = sreport.Replace("myEnd", System.DateTime.Now.ToString());
@@ -221,7 +221,7 @@ namespace TesterAt
                 int fb;
                 // When the suffix is not numeric, TryParse sets fb to 0, so such a folder never
                 // raises the maximum.
-                bool isInt = int.TryParse(ss, out fb);
+                int.TryParse(ss, out fb);
                 if (fb > maxfolder)
                     maxfolder = fb;
             }
@@ -254,8 +254,7 @@ namespace TesterAt
                 doc.Load(fs);
                 fs.Close();
                 xn = doc.GetElementsByTagName(findxml);
-                string outer = xn[0].InnerXml;
-                return outer;
+                return xn[0].InnerXml;
         }
 
         /// <summary>
@@ -294,7 +293,7 @@ namespace TesterAt
                         case "Abort":
                             // Every choice first adds an error row, and that row raises sFail.
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -367,7 +366,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -427,7 +426,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -510,7 +509,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -565,7 +564,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -611,7 +610,7 @@ namespace TesterAt
         /// </summary>
         public string StackTrace()
         {
-            string st = ((ScriptEngine)Script.engine).GetStackTrace();
+            string st = Script.engine.GetStackTrace();
 
             // Only traces that contain "global code" have their position rewritten. Every other
             // trace is returned exactly as the engine produced it.
@@ -622,17 +621,16 @@ namespace TesterAt
                 // integer.
                 int s1 = st.IndexOf(":");
                  string[] slash = st.Substring(s1 + 1).Split(new string[] { ":" }, StringSplitOptions.None);
-                 string myAnswer = slash[0];
+                 string lineNumber = slash[0];
 
                    // The number found after the first colon is turned back into a script line with
                    // (n + 1) / 2 in integer arithmetic. For example, 7 gives 4 and 8 gives 4.
-                   int myloc = Int32.Parse(  myAnswer);
-                    int realloc = ((myloc) + 1) / 2;
+                   int linenum = Int32.Parse(  lineNumber);
+                    int newlinenum = ((linenum) + 1) / 2;
                     
                 // Only the "]:n:" form of the position is rewritten. For example, "]:7:" becomes
                 // "]:   <Line> 4:", and any other text in the trace is left as it is.
-                string bla = st.Replace("]:" + myloc.ToString() + ":", "]:   <Line> " +  realloc.ToString() + ":");
-                return bla;
+                return st.Replace("]:" + linenum.ToString() + ":", "]:   <Line> " +  newlinenum.ToString() + ":");
             }
             else
             {
@@ -848,7 +846,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -901,7 +899,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -979,7 +977,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
@@ -1031,7 +1029,7 @@ namespace TesterAt
                     {
                         case "Abort":
                             ActionError(message, StackTrace());
-                            ((ScriptEngine)Script.engine).Interrupt();
+                            Script.engine.Interrupt();
                             break;
                         case "Retry":
                             ActionError(message, StackTrace());
