@@ -50,11 +50,11 @@ namespace TesterAt
                 OperatingSystem os = Environment.OSVersion;
                 string winUser = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
 
-                string[] cityValues = sFileLocation.Split('\\', '/');
-                string sName = cityValues[cityValues.Length - 1];
+                string[] parts = sFileLocation.Split('\\', '/');
+                string sName = parts[parts.Length - 1];
 
                 ////// split location to path
-                string sPath = new FileInfo(sFileLocation).Directory.FullName.ToString();
+                string sPath = new FileInfo(sFileLocation).Directory.FullName;
 
 
                 // Set test data
@@ -83,7 +83,7 @@ namespace TesterAt
                 sc.Language = "VBScript";
                 sc.AllowUI = true;
                 sc.Timeout = -1;
-                System.Object iScriptControl = sc.Eval("me");
+                sc.Eval("me");
 
                 // Add Host Objects to script
 
@@ -114,7 +114,6 @@ namespace TesterAt
                 XmlDataDocument xmldoc = new XmlDataDocument();
                 XmlNodeList xmlnode;
                 string st = "Library";
-                string sDyn = "";
 
                 FileStream fs = new FileStream(TesterAt.ExtremeTest.TestData_Nested["PATH"] + "\\" + "Config.xml", FileMode.Open, FileAccess.Read);
                 xmldoc.Load(fs);
@@ -124,7 +123,7 @@ namespace TesterAt
                 string sScript = "";
                 for (int i = 0; i < xmlnode.Count; i++)
                 {
-                    string sLib = xmlnode[i].InnerXml.ToString();
+                    string sLib = xmlnode[i].InnerXml;
 
                     // Library text goes through GetFormatedPath, which drops its first character,
                     // so each Library element must start with one extra character before the real
@@ -219,8 +218,8 @@ namespace TesterAt
                     // Each line is split on '\n' and the trailing '\r' is dropped here, so CRLF
                     // and LF sources give the same step text; sNumber[0] is the whole line when no
                     // '\r' is present.
-                    string[] sNumber = lines[s_Line].ToString().Split('\r');
-                    string sStep = sNumber[0].ToString();
+                    string[] sNumber = lines[s_Line].Split('\r');
+                    string sStep = sNumber[0];
 
                     // VBScript takes no statement inside a line continued with "_", nor between
                     // Select Case and its first Case: those lines get no hook, and an empty line

@@ -26,7 +26,7 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
-                string Issue = "KillProcessByName";
+                string action = "KillProcessByName";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     // A new TopMost form is used as the owner so the dialog shows above the
@@ -35,25 +35,25 @@ namespace TesterAt
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             // Interrupt stops the running script. Execution still continues to the
                             // end of this method.
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             // Retry repeats the whole loop. Processes already killed are simply
                             // absent from the new list.
                             KillProcessByName(sProcName);
                             break;
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); }
+                else { rp.ActionError(action, rp.StackTrace()); }
             }
         }
 
@@ -70,28 +70,28 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
-                string Issue = "KillProcessByID";
+                string action = "KillProcessByID";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             KillProcessByID(sProcName);
                             break;
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); }
+                else { rp.ActionError(action, rp.StackTrace()); }
             }
         }
         public void Popup(object sProcName)
@@ -115,24 +115,24 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
-                string Issue = "Eval";
+                string action = "Eval";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             // Retry re-runs the same command. Each failed attempt records its own
                             // error first, so a command retried three times leaves three entries.
                             return Eval(str);
 
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
@@ -141,7 +141,7 @@ namespace TesterAt
                     // after any failure that is not retried.
                     return null;
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); return null; }
+                else { rp.ActionError(action, rp.StackTrace()); return null; }
 
             }
         }
@@ -161,28 +161,28 @@ namespace TesterAt
 
             catch (Exception ex)
             {
-                string Issue = "StartApp";
+                string action = "StartApp";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             return StartApp(AppPath);
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
        
                     }
                     return -1;
                 }
-                else { rp.ActionError(Issue, rp.StackTrace());  return -1; }
+                else { rp.ActionError(action, rp.StackTrace());  return -1; }
             }
         }
 
@@ -196,28 +196,28 @@ namespace TesterAt
          
             catch (Exception ex)
             {
-                string Issue = "StartApp";
+                string action = "StartApp";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             return StartApp(AppPath,Arg);
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                     return -1;
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); return -1; }
+                else { rp.ActionError(action, rp.StackTrace()); return -1; }
             }
         }
 
@@ -231,28 +231,28 @@ namespace TesterAt
 
             catch (Exception ex)
             {
-                string Issue = "StartApp";
+                string action = "StartApp";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             return StartApp(AppPath,Timer);
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                     return -1;
                 }
-                else { rp.ActionError(Issue, rp.StackTrace());  return -1; }
+                else { rp.ActionError(action, rp.StackTrace());  return -1; }
             }
         }
 
@@ -295,28 +295,28 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
-                string Issue = "StartApp";
+                string action = "StartApp";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             return StartApp(AppPath, Arg, Timeout);
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                     return -1;
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); return -1; }
+                else { rp.ActionError(action, rp.StackTrace()); return -1; }
             }
         }
 
@@ -385,28 +385,28 @@ namespace TesterAt
             }
             catch (Exception ex)
             {
-                string Issue = "CaptureScreenBitmap";
+                string action = "CaptureScreenBitmap";
                 if (ExtremeTest.bShowErrorPopup)
                 {
                     DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(new Form { TopMost = true }, ex.Message + " \r\n " + rp.StackTrace(), "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
                     switch (dialogResult.ToString())
                     {
                         case "Abort":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             Script.engine.Interrupt();
                             break;
                         case "Retry":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             CaptureScreenBitmap(filepath);
                             break;
                         case "Ignore":
-                            rp.ActionError(Issue, rp.StackTrace());
+                            rp.ActionError(action, rp.StackTrace());
                             sp.Ignore();
                             break;
 
                     }
                 }
-                else { rp.ActionError(Issue, rp.StackTrace()); }
+                else { rp.ActionError(action, rp.StackTrace()); }
             }
 
 

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace TesterAt.Tests
 {
-    /// <summary>Web jobs: scripts drive Debian's chromium through chromedriver.</summary>
+    /// <summary>Web pages: scripts drive Debian's chromium through chromedriver.</summary>
     public class WebTests
     {
         public static readonly string Pages = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../web"));
@@ -53,7 +53,7 @@ namespace TesterAt.Tests
         {
             TestFolder f = new TestFolder();
             string or = f.Write("or.xml", "<Objects><LoginForm>id::login<UserBox>name::user</UserBox></LoginForm></Objects>");
-            File.WriteAllText(Path.Combine(f.Dir, "Config.xml"), "<Config><OR>" + JoinTests.OrPath(or) + "</OR><Report>" + Path.Combine(f.Dir, "reports") + "</Report></Config>");
+            File.WriteAllText(Path.Combine(f.Dir, "Config.xml"), "<Config><OR>" + NestedScriptTests.OrPath(or) + "</OR><Report>" + Path.Combine(f.Dir, "reports") + "</Report></Config>");
 
             string printed = Web(
                 "wd.SendKeys \"id::user\", \"jo\"\nwd.Clear \"xpath:://input[@id='user']\"\nwd.SendKeys \"UserBox\", \"Ann\"\n" +

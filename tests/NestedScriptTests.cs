@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TesterAt.Tests
 {
-    public class JoinTests
+    public class NestedScriptTests
     {
         /// <summary>The form of an OR path that the object repository's pattern takes here.</summary>
         public static string OrPath(string path)
